@@ -1,0 +1,12 @@
+namespace SOLLAVEX.Configuration
+{
+    public enum ConnectionStatus
+    {
+        Undefined,
+        Dialing,
+        Ringing,
+        Connected,
+        Hold,
+        Held
+    }
+}

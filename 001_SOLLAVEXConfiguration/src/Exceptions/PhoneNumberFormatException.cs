@@ -1,0 +1,19 @@
+using SOLLAVEX.Configuration;
+
+namespace SOLLAVEX.Configuration.Exceptions
+{
+    /// <summary>
+    /// Deprecated. Use PropertyFormatException instead.
+    /// This exception is thrown if a Phone number has a wrong format. Read the documentation
+    /// on a phone number format.
+    /// </summary>
+    public class PhoneNumberFormatException : PropertyFormatException
+    {
+        /// <summary>
+        /// Derives from PropertyFormatException, so a handler for that type also catches this one.
+        /// </summary>
+        public PhoneNumberFormatException()
+        { }
+    }
+
+}
