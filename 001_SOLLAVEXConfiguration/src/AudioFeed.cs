@@ -1,6 +1,6 @@
 using SOLLAVEX.Configuration.Exceptions;
 using SOLLAVEX.Configuration.Interop;
-using PhoneSystem;
+using WBatchUpdater = SOLLAVEX.Configuration.PhoneSystem.WBatchUpdater;
 using System;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using System;
-using SOLLAVEX.Configuration.Native;
 using SOLLAVEX.Configuration.Interop;
-using PhoneSystem;
+using WBatchUpdater = SOLLAVEX.Configuration.PhoneSystem.WBatchUpdater;
 
 namespace SOLLAVEX.Configuration
 {

@@ -161,4 +161,14 @@ namespace SOLLAVEX.Configuration
 		/// </summary>
 		Both     = 3
 	}
+
+	/// <summary>
+	/// How a gateway parameter value is linked to a parameter (Wgwpar2parvalue.linktype).
+	/// </summary>
+	internal enum ParameterValueLinkType
+	{
+		Outbound,
+		Inbound,
+		SourceID
+	}
 }

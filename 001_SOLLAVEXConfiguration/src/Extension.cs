@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using SOLLAVEX.Configuration.Interop;
-using PhoneSystem;
+using WBatchUpdater = SOLLAVEX.Configuration.PhoneSystem.WBatchUpdater;
 
 namespace SOLLAVEX.Configuration
 {
@@ -141,9 +141,9 @@ namespace SOLLAVEX.Configuration
         {
             updater.apply_changes(_myObj, _user, _vm);
             var res = updater.Commit();
-            res.ReloadFromBatch(_myObj).ReloadFromBatch(_user).ReloadFromBatch(_vm)
-                .ReloadAllInBatch<Wcalendar>().ReloadAllInBatch<Wcalendarhours>().ReloadAllInBatch<Wextdevice>()
-                .ReloadAllInBatch<Wextensionforward>().ReloadAllInBatch<Wfwdprofile>().ReloadAllInBatch<Wextensionrule2profile>();
+            res.ReloadFromBatch(_myObj); res.ReloadFromBatch(_user); res.ReloadFromBatch(_vm);
+            res.ReloadAllInBatch<Wcalendar>(); res.ReloadAllInBatch<Wcalendarhours>(); res.ReloadAllInBatch<Wextdevice>();
+            res.ReloadAllInBatch<Wextensionforward>(); res.ReloadAllInBatch<Wfwdprofile>(); res.ReloadAllInBatch<Wextensionrule2profile>();
             return res;
         }
 

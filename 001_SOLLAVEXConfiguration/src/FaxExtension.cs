@@ -78,12 +78,12 @@ namespace SOLLAVEX.Configuration
             get
             {
                 // Kept as a named free-form value, not a fixed column.
-                return _myObj.GetFreeString("pv_outboundcallerid");
+                return ParamListHolder.GetFreeString(_myObj, "pv_outboundcallerid");
             }
 
             set
             {
-                _myObj.SetFreeString("pv_outboundcallerid", value);
+                ParamListHolder.SetFreeString(_myObj, "pv_outboundcallerid", value);
             }
         }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using SOLLAVEX.Configuration.Native;
+using WBatchUpdater = SOLLAVEX.Configuration.PhoneSystem.WBatchUpdater;
 
 namespace SOLLAVEX.Configuration
 {

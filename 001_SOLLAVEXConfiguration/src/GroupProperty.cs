@@ -1,6 +1,6 @@
 using System;
 using SOLLAVEX.Configuration.Interop;
-using PhoneSystem;
+using WBatchUpdater = SOLLAVEX.Configuration.PhoneSystem.WBatchUpdater;
 
 namespace SOLLAVEX.Configuration
 {

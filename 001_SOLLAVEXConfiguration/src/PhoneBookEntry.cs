@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using SOLLAVEX.Configuration.Interop;
+using WBatchUpdater = SOLLAVEX.Configuration.PhoneSystem.WBatchUpdater;
 
 namespace SOLLAVEX.Configuration
 {

@@ -33,10 +33,4 @@ namespace SOLLAVEX.Configuration
 		STATISTICS_E,
 		BLACKLIST_E
 	}
-
-	internal enum PropTaskType
-	{
-		AddProp,
-		DeleteProp
-	}
 }

@@ -156,7 +156,7 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public static Wrulecondition[] get_by_description(string data)
         {
-            return CreateFromIntPtrArray(sz=>get_Wrulecondition_by_description(data, out sz));
+            return CreateFromIntPtrArray((out int sz)=>get_Wrulecondition_by_description(data, out sz));
         }
         
         /// <summary>
@@ -198,7 +198,7 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public static Wrulecondition[] get_by_extensionrules(int data)
         {
-            return CreateFromIntPtrArray(sz=>get_Wrulecondition_by_extensionrules(data, out sz));
+            return CreateFromIntPtrArray((out int sz)=>get_Wrulecondition_by_extensionrules(data, out sz));
         }
         
         public int inboundrules 
@@ -236,7 +236,7 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public static Wrulecondition[] get_by_inboundrules(int data)
         {
-            return CreateFromIntPtrArray(sz=>get_Wrulecondition_by_inboundrules(data, out sz));
+            return CreateFromIntPtrArray((out int sz)=>get_Wrulecondition_by_inboundrules(data, out sz));
         }
         
         public int priority 
@@ -274,7 +274,7 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public static Wrulecondition[] get_by_priority(int data)
         {
-            return CreateFromIntPtrArray(sz=>get_Wrulecondition_by_priority(data, out sz));
+            return CreateFromIntPtrArray((out int sz)=>get_Wrulecondition_by_priority(data, out sz));
         }
         
         #endregion
@@ -433,7 +433,7 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public static Wgwpar2parvalue[] get_by_fkidgwpar(Wgwpar data)
         {
-            return CreateFromIntPtrArray(sz=>get_Wgwpar2parvalue_by_fkidgwpar(data.ID, out sz));
+            return CreateFromIntPtrArray((out int sz)=>get_Wgwpar2parvalue_by_fkidgwpar(data.ID, out sz));
         }
 
         /// <summary>
@@ -457,7 +457,7 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public static Wgwpar2parvalue[] get_by_fkidgwparvalue(Wgwparvalue data)
         {
-            return CreateFromIntPtrArray(sz=>get_Wgwpar2parvalue_by_fkidgwparvalue(data.ID, out sz));
+            return CreateFromIntPtrArray((out int sz)=>get_Wgwpar2parvalue_by_fkidgwparvalue(data.ID, out sz));
         }
         
         public int linktype 
@@ -495,7 +495,7 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public static Wgwpar2parvalue[] get_by_linktype(int data)
         {
-            return CreateFromIntPtrArray(sz=>get_Wgwpar2parvalue_by_linktype(data, out sz));
+            return CreateFromIntPtrArray((out int sz)=>get_Wgwpar2parvalue_by_linktype(data, out sz));
         }
         #endregion
         

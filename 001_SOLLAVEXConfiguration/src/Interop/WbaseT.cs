@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using PhoneSystem;
+using WBatchUpdater = SOLLAVEX.Configuration.PhoneSystem.WBatchUpdater;
 using System.Collections.Generic;
 
 namespace SOLLAVEX.Configuration.Interop

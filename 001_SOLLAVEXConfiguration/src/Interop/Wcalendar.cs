@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Linq;
-using PhoneSystem;
+using WBatchUpdater = SOLLAVEX.Configuration.PhoneSystem.WBatchUpdater;
 
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 
 using System.Linq;
-using SOLLAVEX.Configuration.Common;
 
 namespace SOLLAVEX.Configuration.Interop
 {

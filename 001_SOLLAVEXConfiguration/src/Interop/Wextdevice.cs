@@ -381,8 +381,8 @@ namespace SOLLAVEX.Configuration.Interop
             // The getter builds fresh wrappers from the native array on each load, not on each
             // read.
             _list_extblf_fkidextdevice = new LazyEx<Wextblf[]>(
-                getter: () => WbaseT<Wextblf>.CreateFromIntPtrArray((out int sz) => get_Wextdevice_list_extblf_fkidextdevice(Ptr, out sz)),
-                setter: (Wextblf[] value) => {
+                reader: () => WbaseT<Wextblf>.CreateFromIntPtrArray((out int sz) => get_Wextdevice_list_extblf_fkidextdevice(Ptr, out sz)),
+                writer: (Wextblf[] value) => {
                     // Each linked entry is saved before its pointer is handed over, so the native
                     // list refers only to records that have already been written. A null list
                     // skips this step.
@@ -398,7 +398,7 @@ namespace SOLLAVEX.Configuration.Interop
             );
 
             _fkidextension = new LazyEx<Wextension>(
-                getter: () => {
+                reader: () => {
                     // A zero pointer means no extension is bound, and it is reported as null
                     // rather than as an empty wrapper.
                     IntPtr obj = get_Wextdevice_fkidextension(Ptr);
@@ -406,7 +406,7 @@ namespace SOLLAVEX.Configuration.Interop
                         return new Wextension(obj);
                     return null;
                 },
-                setter: (Wextension value) => set_Wextdevice_fkidextension(Ptr, value != null ? value.Ptr : IntPtr.Zero)
+                writer: (Wextension value) => set_Wextdevice_fkidextension(Ptr, value != null ? value.Ptr : IntPtr.Zero)
             );
         }
 

@@ -2,8 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using SOLLAVEX.Configuration;
-using ProtoTypes;
-using PhoneSystem;
+using WBatchUpdater = SOLLAVEX.Configuration.PhoneSystem.WBatchUpdater;
 
 namespace SOLLAVEX.Configuration.Interop
 {

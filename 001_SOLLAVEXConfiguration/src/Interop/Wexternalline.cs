@@ -3,7 +3,7 @@ using System.Text;
 using System.Runtime.InteropServices;
 using SOLLAVEX.Configuration;
 using System.Collections.Generic;
-using PhoneSystem;
+using WBatchUpdater = SOLLAVEX.Configuration.PhoneSystem.WBatchUpdater;
 using System.Linq;
 using SOLLAVEX.Configuration.Exceptions;
 

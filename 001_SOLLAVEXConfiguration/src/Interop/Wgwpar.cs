@@ -197,13 +197,13 @@ namespace SOLLAVEX.Configuration.Interop
                 // sz is the byte length of the UTF-8 text that native code returns, and it is
                 // passed on so the text is decoded to exactly that length.
                 int sz;
-                return SOLLAVEX.Configuration.ParamListHolder.NativeUTF8String.fromUTF8(get_Wgwpar_description(Ptr, out sz), sz);
+                return SOLLAVEX.Configuration.Interop.ParamListHolder.NativeUTF8String.fromUTF8(get_Wgwpar_description(Ptr, out sz), sz);
             }
             set
             {
                 // The UTF-8 copy lives only inside this using block. The pointer is valid for the
                 // duration of the native call and no longer.
-                using (SOLLAVEX.Configuration.ParamListHolder.NativeUTF8String value_utf8_holder = new SOLLAVEX.Configuration.ParamListHolder.NativeUTF8String(value))
+                using (SOLLAVEX.Configuration.Interop.ParamListHolder.NativeUTF8String value_utf8_holder = new SOLLAVEX.Configuration.Interop.ParamListHolder.NativeUTF8String(value))
                 {
                     set_Wgwpar_description(Ptr, value_utf8_holder.UTF8Value);
                 }
@@ -342,13 +342,13 @@ namespace SOLLAVEX.Configuration.Interop
                 int sz;
                 // sz is the UTF-8 byte length that comes back with the pointer, as for
                 // description.
-                return SOLLAVEX.Configuration.ParamListHolder.NativeUTF8String.fromUTF8(get_Wgwpar_value(Ptr, out sz), sz);
+                return SOLLAVEX.Configuration.Interop.ParamListHolder.NativeUTF8String.fromUTF8(get_Wgwpar_value(Ptr, out sz), sz);
             }
             set
             {
                 // The buffer is disposed when the using block ends, so it is valid only while
                 // set_Wgwpar_value runs.
-                using (SOLLAVEX.Configuration.ParamListHolder.NativeUTF8String value_utf8_holder = new SOLLAVEX.Configuration.ParamListHolder.NativeUTF8String(value))
+                using (SOLLAVEX.Configuration.Interop.ParamListHolder.NativeUTF8String value_utf8_holder = new SOLLAVEX.Configuration.Interop.ParamListHolder.NativeUTF8String(value))
                 {
                     set_Wgwpar_value(Ptr, value_utf8_holder.UTF8Value);
                 }

@@ -126,7 +126,7 @@ namespace SOLLAVEX.Configuration.Interop
     /// Reads data.ID directly, so a null tenant throws NullReferenceException before any native
     /// call is made.
     /// </summary>
-    public static Wholiday[] get_by_fkidtenant(Wtenant data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_fkidtenant(data.ID, out out_sz)); }
+    public static Wholiday[] get_by_fkidtenant(Wtenant data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_fkidtenant(data.ID, out out_sz)); }
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static int get_Wholiday_dtday(IntPtr obj);
@@ -157,7 +157,7 @@ namespace SOLLAVEX.Configuration.Interop
     /// The native call reports the element count through out_sz. CreateFromIntPtrArray uses that
     /// count to wrap each returned pointer. The other get_by_ methods work the same way.
     /// </summary>
-    public static Wholiday[] get_by_dtday(int data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_dtday(data, out out_sz)); }
+    public static Wholiday[] get_by_dtday(int data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_dtday(data, out out_sz)); }
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static int get_Wholiday_dtmonth(IntPtr obj);
@@ -175,7 +175,7 @@ namespace SOLLAVEX.Configuration.Interop
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_by_dtmonth(int search_for, out int sz);
-    public static Wholiday[] get_by_dtmonth(int data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_dtmonth(data, out out_sz)); }
+    public static Wholiday[] get_by_dtmonth(int data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_dtmonth(data, out out_sz)); }
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static int get_Wholiday_dtseconds(IntPtr obj);
@@ -193,7 +193,7 @@ namespace SOLLAVEX.Configuration.Interop
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_by_dtseconds(int search_for, out int sz);
-    public static Wholiday[] get_by_dtseconds(int data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_dtseconds(data, out out_sz)); }
+    public static Wholiday[] get_by_dtseconds(int data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_dtseconds(data, out out_sz)); }
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static int get_Wholiday_dtyear(IntPtr obj);
@@ -211,7 +211,7 @@ namespace SOLLAVEX.Configuration.Interop
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_by_dtyear(int search_for, out int sz);
-    public static Wholiday[] get_by_dtyear(int data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_dtyear(data, out out_sz)); }
+    public static Wholiday[] get_by_dtyear(int data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_dtyear(data, out out_sz)); }
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static int get_Wholiday_end_dtday(IntPtr obj);
@@ -232,7 +232,7 @@ namespace SOLLAVEX.Configuration.Interop
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_by_end_dtday(int search_for, out int sz);
-    public static Wholiday[] get_by_end_dtday(int data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_end_dtday(data, out out_sz)); }
+    public static Wholiday[] get_by_end_dtday(int data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_end_dtday(data, out out_sz)); }
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static int get_Wholiday_end_dtmonth(IntPtr obj);
@@ -250,7 +250,7 @@ namespace SOLLAVEX.Configuration.Interop
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_by_end_dtmonth(int search_for, out int sz);
-    public static Wholiday[] get_by_end_dtmonth(int data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_end_dtmonth(data, out out_sz)); }
+    public static Wholiday[] get_by_end_dtmonth(int data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_end_dtmonth(data, out out_sz)); }
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static int get_Wholiday_end_dtseconds(IntPtr obj);
@@ -268,7 +268,7 @@ namespace SOLLAVEX.Configuration.Interop
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_by_end_dtseconds(int search_for, out int sz);
-    public static Wholiday[] get_by_end_dtseconds(int data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_end_dtseconds(data, out out_sz)); }
+    public static Wholiday[] get_by_end_dtseconds(int data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_end_dtseconds(data, out out_sz)); }
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static int get_Wholiday_end_dtyear(IntPtr obj);
@@ -286,7 +286,7 @@ namespace SOLLAVEX.Configuration.Interop
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_by_end_dtyear(int search_for, out int sz);
-    public static Wholiday[] get_by_end_dtyear(int data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_end_dtyear(data, out out_sz)); }
+    public static Wholiday[] get_by_end_dtyear(int data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_end_dtyear(data, out out_sz)); }
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_name(IntPtr obj, out int sz);
@@ -309,7 +309,7 @@ namespace SOLLAVEX.Configuration.Interop
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_by_name(String search_for, out int sz);
-    public static Wholiday[] get_by_name(String data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_name(data, out out_sz)); }
+    public static Wholiday[] get_by_name(String data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_name(data, out out_sz)); }
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_prompt(IntPtr obj, out int sz);
@@ -331,7 +331,7 @@ namespace SOLLAVEX.Configuration.Interop
 
     [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
     extern static IntPtr get_Wholiday_by_prompt(String search_for, out int sz);
-    public static Wholiday[] get_by_prompt(String data) { return CreateFromIntPtrArray(out_sz =>  get_Wholiday_by_prompt(data, out out_sz)); }
+    public static Wholiday[] get_by_prompt(String data) { return CreateFromIntPtrArray((out int out_sz) =>  get_Wholiday_by_prompt(data, out out_sz)); }
 
     /// <summary>
     /// Wires the tenant lazy holder to the native getter and setter. Both closures read Ptr each
