@@ -200,27 +200,27 @@ namespace QMgrPlugIn
 						_poll_strat = new PS_RingAll(MaxAgentsInRingAll);
 						break;
 					}
-				case SOLLAVEX.Configuration.Queue.PollingStrategyType.HuntOrdered:
+				case SOLLAVEX.Configuration.Queue.PollingStrategyType.Hunt:
 					{
 						_poll_strat = new PS_HuntOrdered(1);
 						break;
 					}
-				case SOLLAVEX.Configuration.Queue.PollingStrategyType.HuntOrderedThree:
+				case SOLLAVEX.Configuration.Queue.PollingStrategyType.HuntBy3s:
 					{
 						_poll_strat = new PS_HuntOrdered(3);
 						break;
 					}
-				case SOLLAVEX.Configuration.Queue.PollingStrategyType.HuntRandom:
+				case SOLLAVEX.Configuration.Queue.PollingStrategyType.HuntRandomStart:
 					{
 						_poll_strat = new PS_HuntRandom(1);
 						break;
 					}
-				case SOLLAVEX.Configuration.Queue.PollingStrategyType.HuntRandomThree:
+				case SOLLAVEX.Configuration.Queue.PollingStrategyType.First3Available:
 					{
 						_poll_strat = new PS_HuntRandom(3);
 						break;
 					}
-				case SOLLAVEX.Configuration.Queue.PollingStrategyType.RoundRobin:
+				case SOLLAVEX.Configuration.Queue.PollingStrategyType.NextAgent:
 					{
 						_poll_strat = new PS_RoundRobin(1);
 						break;
@@ -230,7 +230,7 @@ namespace QMgrPlugIn
 						_poll_strat = new PS_LongestWaiting();
 						break;
 					}
-				case SOLLAVEX.Configuration.Queue.PollingStrategyType.LeastTalk:
+				case SOLLAVEX.Configuration.Queue.PollingStrategyType.LeastTalkTime:
 					{
 						_poll_strat = new PS_LeastTalk();
 						break;
@@ -521,7 +521,7 @@ namespace QMgrPlugIn
 					dest_type = QCfg.ForwardNoAnswer.To;
 					switch (QCfg.ForwardNoAnswer.To)
 					{
-						case SOLLAVEX.Configuration.DestinationType.User:
+						case SOLLAVEX.Configuration.DestinationType.Extension:
 						case SOLLAVEX.Configuration.DestinationType.RingGroup:
 						case SOLLAVEX.Configuration.DestinationType.IVR:
 						case SOLLAVEX.Configuration.DestinationType.Queue:
@@ -538,7 +538,7 @@ namespace QMgrPlugIn
 								dial = Helpers.MakeSipUri(QCfg.ForwardNoAnswer.External);
 								return NoAnswerBehaviour.PlayPromptAndTransfer;
 							}
-						case SOLLAVEX.Configuration.DestinationType.Voicemail: // silent transfer: no additional prompts
+						case SOLLAVEX.Configuration.DestinationType.VoiceMail: // silent transfer: no additional prompts
 							{
 								if (QCfg.ForwardNoAnswer.Internal != null)
 								{

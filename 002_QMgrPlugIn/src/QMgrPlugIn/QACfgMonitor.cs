@@ -36,7 +36,7 @@ namespace QMgrPlugIn
         public void Initialize()
         {
             // Assumes the DN is an Extension; any other DN type throws here.
-            _logged_in = (_dn as Extension).QueueStatus == QueueStatusType.Queue_Status_LoggedIn;
+            _logged_in = (_dn as Extension).QueueStatus == QueueStatusType.LoggedIn;
             Queue[] qs = (_dn as Extension).GetQueues();
             foreach (Queue q in qs)
             {
@@ -44,13 +44,13 @@ namespace QMgrPlugIn
             }
             // Runs one pass as an Insert before subscribing, so the state is filled in even if no
             // change event ever arrives.
-            OnDNCfgChanged(SOLLAVEX.Configuration.Record_Action.Insert, _dn);
+            OnDNCfgChanged(QMgrPlugIn.Record_Action.Insert, _dn);
             QCfgMgr.MonitorDNCfg(_dn, OnDNCfgChanged);
         }
 
         public void Update()
         {
-            OnDNCfgChanged(SOLLAVEX.Configuration.Record_Action.Update, _dn);
+            OnDNCfgChanged(QMgrPlugIn.Record_Action.Update, _dn);
         }
 
         string GetDnProperty(string prop_name)
@@ -93,10 +93,10 @@ namespace QMgrPlugIn
             if (numbed_changed)
                 ag.OnDNNumberChanged(ext.Number);
 
-            bool online_status_changed = !(_logged_in == (ext.QueueStatus == QueueStatusType.Queue_Status_LoggedIn));
+            bool online_status_changed = !(_logged_in == (ext.QueueStatus == QueueStatusType.LoggedIn));
             if (online_status_changed)
             {
-                _logged_in = (ext.QueueStatus == QueueStatusType.Queue_Status_LoggedIn);
+                _logged_in = (ext.QueueStatus == QueueStatusType.LoggedIn);
             }
 
             // do my queues match the memebership hashcodes?
@@ -274,13 +274,13 @@ namespace QMgrPlugIn
             else if (qa.Dialable) lns += "  Dialable: dial number " + qa.DialNumber;
             else lns += "  Is not dialable";
 
-            QLog.Print(LogEntry.Id.AgExtnInfo, ext.Number, ext.Enabled, ext.IsRegistered, ext.QueueStatus == QueueStatusType.Queue_Status_LoggedIn, ext.UserStatus, qss, lns, ext.CurrentProfile.Name);
+            QLog.Print(LogEntry.Id.AgExtnInfo, ext.Number, ext.Enabled, ext.IsRegistered, ext.QueueStatus == QueueStatusType.LoggedIn, ext.UserStatus, qss, lns, ext.CurrentProfile.Name);
         }
 
         void OnRegistrationStateChanged(bool is_registered)
         {
             QLog.Print(LogEntry.Id.AgentPhoneStatus, _extn_number, is_registered?"registered":"unregistered");
-            OnDNCfgChanged(SOLLAVEX.Configuration.Record_Action.Update, _dn);
+            OnDNCfgChanged(QMgrPlugIn.Record_Action.Update, _dn);
         }
 
         List<string> ParseIndividualQueues(string sInQs)
@@ -327,11 +327,11 @@ namespace QMgrPlugIn
                 // A rule matches only if it covers the not-registered condition, applies to
                 // external or all calls, goes to an external number, and is in hours now. The
                 // first match wins.
-                if (fwd_rule.Conditions.Condition.Type == RuleConditionType.Always_Not_Registered)
+                if (fwd_rule.Conditions.Condition.Type == RuleConditionType.PhoneNotRegistered)
                 {
-                    if (fwd_rule.Conditions.CallType.Type == RuleCallTypeType.Incoming_External_Calls || fwd_rule.Conditions.CallType.Type == RuleCallTypeType.All_Calls)
+                    if (fwd_rule.Conditions.CallType.Type == RuleCallTypeType.ExternalCallsOnly || fwd_rule.Conditions.CallType.Type == RuleCallTypeType.AllCalls)
                     {
-                        if (fwd_rule.Forward.To == DestinationType.Forward_To_External && QCfgMgr.IsExtnRuleInHours(ext, fwd_rule))
+                        if (fwd_rule.Forward.To == DestinationType.External && QCfgMgr.IsExtnRuleInHours(ext, fwd_rule))
                         {
                             dial_num = fwd_rule.Forward.External;
                             return true;

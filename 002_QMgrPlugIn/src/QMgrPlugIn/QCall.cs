@@ -4,7 +4,6 @@ using Logging;
 using VceNC;
 using SOLLAVEX.Configuration;
 using System.Linq;
-using SOLLAVEX.QPlugin;
 
 namespace QMgrPlugIn
 {
