@@ -98,11 +98,11 @@ namespace SOLLAVEX.Configuration
         }
         /// <summary>
         /// Derived entities override this to run the batch and return its result; the base adds no
-        /// work of its own.
+        /// work of its own and commits the batch as it stands.
         /// </summary>
         internal virtual PhoneSystem.WBatchUpdater.WBatchResult DoSave(PhoneSystem.WBatchUpdater updater)
         {
-            return null;
+            return updater.Commit();
         }
 
         public virtual void Delete()

@@ -987,7 +987,7 @@ namespace SOLLAVEX.Configuration
         {
             new Wconnection().Dispose();
             new Wregistration().Dispose();
-            new Wvoicemail().Dispose();
+            new Wvmboxinfo().Dispose();
         }
 
         /// <summary>

@@ -80,6 +80,8 @@ namespace SOLLAVEX.Configuration.Interop
         {
         }
 
+        protected override IntPtr NewNative() { return _construct(null); }
+
         internal WbaseT(IntPtr nativeObj)
             : this()
         {

@@ -19,14 +19,15 @@ namespace SOLLAVEX.Configuration.Interop
 		public abstract bool delete_batch(IntPtr list);
 		
 		/// <summary>
-		/// Zero means no native object is attached; only derived classes may replace it.
+		/// A wrapper made without a native object gets a new empty one on first use; only derived classes may replace it.
 		/// </summary>
 		public IntPtr Ptr 
 		{ 
-			get { return nativeObj; }
+			get { return nativeObj != IntPtr.Zero ? nativeObj : (nativeObj = NewNative()); }
 			protected set { nativeObj = value; }
 		}
 		
 		private IntPtr nativeObj = new IntPtr(0);
+		protected abstract IntPtr NewNative();
 	}
 }
