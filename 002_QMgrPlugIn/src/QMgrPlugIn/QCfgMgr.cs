@@ -43,11 +43,17 @@ namespace QMgrPlugIn
         }
 
         /// <summary>
-        /// A relative path is taken from the config file's folder.
+        /// A relative path is taken from the config file's folder. Its Data/Logs folder is made
+        /// here, as an installation lays it out, since the log files are opened in it.
         /// </summary>
         public static string AppDataPath
         {
-            get { return Path.Combine(Path.GetDirectoryName(Path.GetFullPath(ConfigFile)), Setting("AppDataPath")); }
+            get
+            {
+                string path = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(ConfigFile)), Setting("AppDataPath"));
+                Directory.CreateDirectory(Path.Combine(path, "Data", "Logs"));
+                return path;
+            }
         }
 
         public static string SysEvtSource { get { return AppName; } }
@@ -92,7 +98,28 @@ namespace QMgrPlugIn
             catch (Exception ex) { Logging.QLog.Print(Logging.LogEntry.Id.Exception, "QCfgMgr event", ex); }
         }
 
+        /// <summary>
+        /// Call legs go to CallMonitor at once. Configuration changes are handed to the main
+        /// processing thread, which owns the queues and agents, so none runs inside a queue's
+        /// start (whose first save of the queue's password the store reports straight away).
+        /// </summary>
         static void Route(Record_Action act, NotificationEventArgs e)
+        {
+            if (e.EntityName == "CONNECTION")
+            {
+                var ac = (ActiveConnection)e.ConfObject;
+                if (act == Record_Action.Insert)
+                    Safe(() => CallMonitor.OnInsertConnection(ac));
+                else if (act == Record_Action.Update)
+                    Safe(() => CallMonitor.OnUpdateConnection(ac));
+                else
+                    Safe(() => CallMonitor.OnDeleteConnection(ac));
+            }
+            else
+                Scheduler.AddImmediateTask(() => RouteCfg(act, e));
+        }
+
+        static void RouteCfg(Record_Action act, NotificationEventArgs e)
         {
             foreach (var m in Copy(_om_monitors).Where(m => m.Item1 == e.EntityName))
                 Safe(() => m.Item2(act, e.EntityName, e.ConfObject, e.RecID));
@@ -118,15 +145,6 @@ namespace QMgrPlugIn
                         return;
                     foreach (var m in Copy(_reg_monitors).Where(m => m.Item1 == dn.ID))
                         Safe(() => m.Item2(dn.IsRegistered));
-                    break;
-                case "CONNECTION":
-                    var ac = (ActiveConnection)e.ConfObject;
-                    if (act == Record_Action.Insert)
-                        Safe(() => CallMonitor.OnInsertConnection(ac));
-                    else if (act == Record_Action.Update)
-                        Safe(() => CallMonitor.OnUpdateConnection(ac));
-                    else
-                        Safe(() => CallMonitor.OnDeleteConnection(ac));
                     break;
             }
         }
