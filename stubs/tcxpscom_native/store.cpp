@@ -593,6 +593,34 @@ void prune(const Rec *r, int id, std::vector<Note> &notes, Result *res, const st
     }
 }
 
+// A change to a record that belongs to a DN (an fk field to the DN, or to a record that has one:
+// a queue, its member links, a DN property, an extension's user) is also told as an update of
+// that DN, as the library's listener knows DNs and not their parts; once per DN and commit, and
+// not for a DN already told in it.
+void note_owner_dns(std::vector<Note> &notes) {
+    Cls *dn = cls_of("DN", false);
+    std::unordered_set<int> told;
+    for (auto &n : notes)
+        if (n.cls == "DN") told.insert(n.id);
+    std::vector<int> owners;
+    auto own = [&](long long id) {
+        auto t = byid.find((int)id);
+        if (id && t != byid.end() && t->second->cls == dn && told.insert((int)id).second) owners.push_back((int)id);
+    };
+    for (auto &n : notes) {
+        const Rec *r = n.now ? n.now : n.prev;
+        if (n.cls == "DN" || !r) continue;
+        for (auto &kv : r->f) {
+            long long v;
+            if (strncasecmp(kv.first.c_str(), "fk", 2) || !field_int(r, kv.first.c_str(), v)) continue;
+            own(v);
+            auto t = byid.find((int)v);
+            if (v && t != byid.end() && t->second->cls != dn) own(get_i(t->second, "fkiddn"));
+        }
+    }
+    for (int id : owners) note(notes, 'U', dn, id, byid[id], dup(byid[id]));
+}
+
 Result *commit(std::vector<Op> &ops, std::vector<Note> &notes, std::string &err) {
     std::vector<Act> acts;
     for (auto &op : ops) plan(acts, op.del, op.rec, op.cls, -1, "");
@@ -659,6 +687,7 @@ Result *commit(std::vector<Op> &ops, std::vector<Note> &notes, std::string &err)
         else note(notes, op, a.cls, id, nr, old);
         prune(a.rec, id, notes, res, fresh);
     }
+    note_owner_dns(notes);
     // The child lists of the committed objects are applied: their holders read them from the store.
     std::unordered_set<unsigned long long> done;
     for (auto &a : acts) done.insert(a.rec->eid);
