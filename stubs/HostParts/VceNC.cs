@@ -24,6 +24,7 @@ namespace VceNC
 
         readonly BlockingCollection<Action> _events = new BlockingCollection<Action>();
         readonly List<AutoPhone> _phones = new List<AutoPhone>();
+        readonly Dictionary<string, List<string>> _music_boxes = new Dictionary<string, List<string>>();
 
         public string Address { get; private set; }
         public ushort SipPort { get; private set; }
@@ -73,6 +74,25 @@ namespace VceNC
                 _phones.Remove(phone);
         }
 
+        /// <summary>
+        /// Music boxes are the engine's, by name: a queue keeps playing its box after it swaps its
+        /// phone for one with a new number.
+        /// </summary>
+        internal void SetMusicBox(string name, List<string> files)
+        {
+            lock (_music_boxes)
+                if (files == null)
+                    _music_boxes.Remove(name);
+                else
+                    _music_boxes[name] = new List<string>(files);
+        }
+
+        public List<string> MusicBox(string name)
+        {
+            lock (_music_boxes)
+                return _music_boxes.TryGetValue(name, out var files) ? files : null;
+        }
+
         public void CacheFile(string file)
         {
             lock (CachedFiles)
@@ -109,7 +129,6 @@ namespace VceNC
 
     public class AutoPhone : IDisposable
     {
-        readonly Dictionary<string, List<string>> _music_boxes = new Dictionary<string, List<string>>();
         readonly List<Call> _calls = new List<Call>();
 
         internal AutoPhoneMgr Mgr { get; private set; }
@@ -129,30 +148,28 @@ namespace VceNC
 
         public bool CreateMusicBox(string name, List<string> files)
         {
-            lock (_music_boxes)
-                _music_boxes[name] = new List<string>(files);
+            Mgr.SetMusicBox(name, files);
             return true;
         }
 
-        public void DeleteMusicBox(string name)
-        {
-            lock (_music_boxes)
-                _music_boxes.Remove(name);
-        }
-
-        public List<string> MusicBox(string name)
-        {
-            lock (_music_boxes)
-                return _music_boxes.TryGetValue(name, out var files) ? files : null;
-        }
+        public void DeleteMusicBox(string name) { Mgr.SetMusicBox(name, null); }
 
         public void Register() { SetRegistered(true); }
         public void Unregister() { SetRegistered(false); }
 
+        /// <summary>
+        /// The registrar answers a round trip later, and the engine raises the answer then.
+        /// </summary>
+        const int RegistrarRoundTripMs = 20;
+
         void SetRegistered(bool registered)
         {
             Registered = registered;
-            Mgr.Post(() => OnRegistered?.Invoke(this, registered));
+            Mgr.Post(() =>
+            {
+                Thread.Sleep(RegistrarRoundTripMs);
+                OnRegistered?.Invoke(this, registered);
+            });
         }
 
         public Call MakeCall()

@@ -56,7 +56,7 @@ namespace Logging
         }
         void Run()
         {
-            while( !stopped) {
+            while( !stopped || msgs.Count > 0) {
                 try {
                     if( msgs.Count == 0) { // incoming queue is empty, just let subscriber to make channel idle and wait
                         Channel.Idle();
