@@ -71,10 +71,15 @@ namespace SOLLAVEX.Configuration
                 writer(value);
         }
 
+        /// <summary>
+        /// Writes the cached value and drops it; Original stays as read (deletelist and
+        /// Wexternalline.after_batch_delete go over the records as loaded after the list is saved).
+        /// </summary>
         public void Save()
         {
             SaveNoReset();
-            Reset();
+            value = default(T);
+            IsValueCreated = IsValueChanged = false;
         }
     }
 }

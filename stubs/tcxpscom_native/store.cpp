@@ -3,8 +3,10 @@
  * tcxpscom_native, which is not part of this project). It opens no socket: the "server" is this
  * in-memory store, optionally kept in a plain text file, and call control only checks and logs.
  *
- * Every object handed out is a record: class, integer ID (one ID space for all classes) and named
- * fields (int, string, binary, string array; an fk field holds the ID of the record it points at).
+ * Every object handed out is a record: class, integer ID and named fields (int, string, binary,
+ * string array; an fk field holds the ID of the record it points at). New records get an ID that
+ * no class uses; a record written with a given ID (the PBX's own type tables, whose IDs are fixed
+ * values such as the rule hour types 1..7) is keyed by class and ID, so other classes may use it.
  * Each pointer handed out is a copy owned by the caller; set_* change only that copy, and a batch
  * commit writes copies into the store and tells the registered listeners.
  *
@@ -44,6 +46,7 @@ struct Field {
     std::string s;                   // F_STR text, F_BIN bytes
     std::vector<std::string> arr;    // F_ARR
     std::string txt;                 // a number as text, kept while the field lives
+    struct Cls *to = nullptr;        // F_FK: the target's class, when set from a record
 };
 
 struct Cls;
@@ -75,6 +78,7 @@ struct Op {
     bool del;
     Rec *rec;
     Cls *cls;
+    bool keep = false;               // written with its ID: inserted under it when the class lacks it
 };
 struct Batch {
     unsigned magic = MAG_BATCH;
@@ -105,7 +109,6 @@ typedef void (*listener_t)(const char *, const char *, int, Holder *, Holder *);
 
 std::recursive_mutex mu;
 std::map<std::string, Cls *, CiLess> classes;
-std::unordered_map<int, Rec *> byid;
 std::unordered_map<unsigned long long, Rec *> byeid;
 std::unordered_set<Rec *> live;
 int next_id = 1;
@@ -165,6 +168,28 @@ void drop(Rec *r) {
     if (!r) return;
     drop_lists(r);
     delete r;
+}
+
+Rec *find_rec(const Cls *c, long long id) {
+    if (!c || !id) return nullptr;
+    auto it = c->recs.find((int)id);
+    return it != c->recs.end() ? it->second : nullptr;
+}
+
+// The record an fk field points at: in the class it was set to, else in the class its name ends
+// with (fkidtenant, fkforwardtodn; the longest such name), else in any class (the first by name).
+Rec *fk_rec(const std::string &name, const Field &fl, long long id) {
+    if (!id) return nullptr;
+    if (fl.t == F_FK && fl.to) return find_rec(fl.to, id);
+    const Cls *named = nullptr;
+    for (auto &c : classes)
+        if (c.first.size() <= name.size() && strcasecmp(name.c_str() + name.size() - c.first.size(), c.first.c_str()) == 0 &&
+            (!named || c.first.size() > named->name.size()))
+            named = c.second;
+    if (Rec *r = find_rec(named, id)) return r;
+    for (auto &c : classes)
+        if (Rec *r = find_rec(c.second, id)) return r;
+    return nullptr;
 }
 
 Rec *out(Rec *r) {
@@ -474,7 +499,6 @@ void clear_store() {
         delete c.second;
     }
     classes.clear();
-    byid.clear();
     byeid.clear();
     globals.f.clear();
     next_id = 1;
@@ -482,14 +506,12 @@ void clear_store() {
 
 void put(Rec *r) {
     r->cls->recs[r->id] = r;
-    byid[r->id] = r;
     byeid[r->eid] = r;
     if (r->id >= next_id) next_id = r->id + 1;
 }
 
 void unput(Rec *r) {
     r->cls->recs.erase(r->id);
-    byid.erase(r->id);
     byeid.erase(r->eid);
 }
 
@@ -526,9 +548,9 @@ bool load_file() {
             break;
         }
         p += used;
-        if (byid.count(id)) {
+        if (find_rec(cls_of(cls, true), id)) {
             ok = false;
-            err = "ID " + std::to_string(id) + " used twice (IDs are unique across all classes)";
+            err = "ID " + std::to_string(id) + " used twice in " + cls;
             break;
         }
         Rec *r = mk(cls_of(cls, true));
@@ -556,6 +578,7 @@ struct Act {
     Cls *cls;
     int parent;          // index of the parent's action for a child list item, or -1
     std::string pfk;     // the child's fk field that points at the parent
+    bool keep = false;   // as Op::keep
 };
 
 void plan(std::vector<Act> &acts, bool del, Rec *r, Cls *c, int parent, const std::string &pfk) {
@@ -595,7 +618,11 @@ void prune(const Rec *r, int id, std::vector<Note> &notes, Result *res, const st
 
 Result *commit(std::vector<Op> &ops, std::vector<Note> &notes, std::string &err) {
     std::vector<Act> acts;
-    for (auto &op : ops) plan(acts, op.del, op.rec, op.cls, -1, "");
+    for (auto &op : ops) {
+        size_t at = acts.size();
+        plan(acts, op.del, op.rec, op.cls, -1, "");
+        acts[at].keep = op.keep;
+    }
 
     // New records get their IDs first, so fk fields between records of this batch resolve.
     std::unordered_map<unsigned long long, int> fresh;
@@ -606,9 +633,8 @@ Result *commit(std::vector<Op> &ops, std::vector<Note> &notes, std::string &err)
         auto f = fresh.find(a.rec->eid);
         int id = a.rec->id ? a.rec->id : f != fresh.end() ? f->second : rid(a.rec);
         if (!a.del && !id) fresh[a.rec->eid] = id = next_id++;
-        if (!a.del && id < first_new) {
-            auto old = byid.find(id);
-            if (old == byid.end() || old->second->cls != a.cls) {
+        if (!a.del && id < first_new && !a.keep) {
+            if (!find_rec(a.cls, id)) {
                 err = a.cls->name + " " + std::to_string(id) + " does not exist";
                 next_id = first_new;
                 return nullptr;
@@ -622,14 +648,12 @@ Result *commit(std::vector<Op> &ops, std::vector<Note> &notes, std::string &err)
         Act &a = acts[k];
         int id = ids[k];
         if (a.del) {
-            auto old = byid.find(id);
-            if (id && old != byid.end() && old->second->cls == a.cls) remove_rec(old->second, notes, res);
+            if (Rec *old = find_rec(a.cls, id)) remove_rec(old, notes, res);
             else res->e.push_back(Entry{a.cls, id, a.rec->eid, 'D'});
             prune(a.rec, id, notes, res, fresh);
             continue;
         }
-        auto it = byid.find(id);
-        Rec *old = it != byid.end() ? it->second : nullptr;
+        Rec *old = find_rec(a.cls, id);
         Rec *nr = new Rec;
         nr->cls = a.cls;
         nr->id = id;
@@ -665,10 +689,11 @@ Result *commit(std::vector<Op> &ops, std::vector<Note> &notes, std::string &err)
     for (Rec *l : live)
         if (done.count(l->eid)) drop_lists(l);
     // Records saved earlier that point at a record first saved now.
-    for (auto &kv : byid)
-        for (auto &fv : kv.second->f)
-            if (fv.second.t == F_FK && !fv.second.i && fv.second.ref && byeid.count(fv.second.ref))
-                fv.second.i = byeid[fv.second.ref]->id, fv.second.ref = 0;
+    for (auto &c : classes)
+        for (auto &kv : c.second->recs)
+            for (auto &fv : kv.second->f)
+                if (fv.second.t == F_FK && !fv.second.i && fv.second.ref && byeid.count(fv.second.ref))
+                    fv.second.i = byeid[fv.second.ref]->id, fv.second.ref = 0;
     ++commits;
     save_file();
     return res;
@@ -767,10 +792,8 @@ void *st_new(const char *cls, void **holder) {
 
 void *st_by_id(const char *cls, int id) {
     Lock g(mu);
-    auto it = byid.find(id);
-    Cls *c = cls_of(cls, false);
-    if (it == byid.end() || !c || it->second->cls != c) return nullptr;
-    return out(dup(it->second));
+    Rec *r = find_rec(cls_of(cls, false), id);
+    return r ? out(dup(r)) : nullptr;
 }
 
 void *st_all(const char *cls, int *sz) {
@@ -823,18 +846,18 @@ int st_delete_batch(void *obj, void *batch, const char *cls) { return add_op(obj
 int st_refresh(void *obj) {
     Lock g(mu);
     Rec *r = rec(obj);
-    auto it = byid.find(rid(r));
-    if (!r || it == byid.end()) return 0;
-    assign(r, it->second);
+    Rec *s = r ? find_rec(r->cls, rid(r)) : nullptr;
+    if (!s) return 0;
+    assign(r, s);
     return 1;
 }
 
 int st_reload(void *obj, int id, const char *cls) {
     Lock g(mu);
     Rec *r = rec(obj);
-    auto it = byid.find(id);
-    if (!r || it == byid.end() || it->second->cls != cls_of(cls, false)) return 0;
-    assign(r, it->second);
+    Rec *s = find_rec(cls_of(cls, false), id);
+    if (!r || !s) return 0;
+    assign(r, s);
     return 1;
 }
 
@@ -846,8 +869,8 @@ int st_reload_batch(const char *cls, void *res) {
     for (Rec *r : live) {
         if (r->cls != c) continue;
         for (auto &e : rs->e)
-            if (e.cls == c && e.op != 'D' && matches(e, r) && byid.count(e.id)) {
-                assign(r, byid[e.id]);
+            if (e.cls == c && e.op != 'D' && matches(e, r) && find_rec(c, e.id)) {
+                assign(r, find_rec(c, e.id));
                 break;
             }
     }
@@ -871,8 +894,8 @@ int st_reload_from_batch(void *obj, void *res) {
     if (!r || !rs || rs->magic != MAG_RES) return 0;
     for (auto &e : rs->e)
         if (matches(e, r)) {
-            if (e.op == 'D' || !byid.count(e.id)) return 0;
-            assign(r, byid[e.id]);
+            if (e.op == 'D' || !find_rec(e.cls, e.id)) return 0;
+            assign(r, find_rec(e.cls, e.id));
             return 1;
         }
     return 0;
@@ -909,8 +932,7 @@ void *st_get_fk(void *obj, const char *field) {
     if (it == r->f.end()) return nullptr;
     long long id = 0;
     field_int(r, field, id);
-    auto t = byid.find((int)id);
-    if (id && t != byid.end()) return out(dup(t->second));
+    if (Rec *t = fk_rec(it->first, it->second, id)) return out(dup(t));
     // Points at a record not saved yet: a copy of that record as its holder has it now.
     if (it->second.t == F_FK && it->second.ref)
         for (Rec *l : live)
@@ -926,6 +948,7 @@ void st_set_fk(void *obj, const char *field, void *target) {
     fl = Field();
     fl.t = F_FK;
     if (!t) return;
+    fl.to = t->cls;
     fl.i = rid(t);
     if (!fl.i) fl.ref = t->eid;
 }
@@ -1068,7 +1091,7 @@ EXPORT int get_internal_stat(InternalStat *here, int sz) {
     Lock g(mu);
     if (!here || sz != (int)sizeof(InternalStat)) return 0;
     memset(here, 0, sizeof *here);
-    here->ApplicationObjectCount = (unsigned)byid.size();
+    for (auto &c : classes) here->ApplicationObjectCount += (unsigned)c.second->recs.size();
     here->holdersCount = (unsigned)live.size();
     here->sendTransactions = commits;
     here->recvTransactions = notes_sent;
@@ -1195,7 +1218,7 @@ EXPORT int update_object(void *obj, const char *cls, const char *idfield) {
         Rec *copy = dup(r);
         copy->id = list_id(r, idfield);
         copy->cls = c;
-        ops.push_back(Op{false, copy, c});
+        ops.push_back(Op{false, copy, c, copy->id != 0});
     }
     Result *res = commit_now(ops);
     if (!res) return 0;
@@ -1207,7 +1230,7 @@ EXPORT int update_object(void *obj, const char *cls, const char *idfield) {
     r->cls = c;
     if (idfield && !is_id(idfield)) {
         set_i(r, idfield, id);
-        if (byid.count(id)) set_i(byid[id], idfield, id);
+        if (Rec *s = find_rec(c, id)) set_i(s, idfield, id);
     }
     return 1;
 }
@@ -1220,7 +1243,7 @@ EXPORT int delete_object(void *obj, const char *cls, const char *idfield) {
         Rec *r = rec(obj);
         Cls *c = cls_of(cls, false);
         id = list_id(r, idfield);
-        if (!r || !c || !byid.count(id) || byid[id]->cls != c) return 0;
+        if (!r || !c || !find_rec(c, id)) return 0;
         Rec *copy = dup(r);
         copy->id = id;
         ops.push_back(Op{true, copy, c});
