@@ -627,8 +627,7 @@ void note_owner_dns(std::vector<Note> &notes) {
         if (n.cls == "DN") told.insert(n.id);
     std::vector<int> owners;
     auto own = [&](long long id) {
-        auto t = byid.find((int)id);
-        if (id && t != byid.end() && t->second->cls == dn && told.insert((int)id).second) owners.push_back((int)id);
+        if (find_rec(dn, id) && told.insert((int)id).second) owners.push_back((int)id);
     };
     for (auto &n : notes) {
         const Rec *r = n.now ? n.now : n.prev;
@@ -636,12 +635,12 @@ void note_owner_dns(std::vector<Note> &notes) {
         for (auto &kv : r->f) {
             long long v;
             if (strncasecmp(kv.first.c_str(), "fk", 2) || !field_int(r, kv.first.c_str(), v)) continue;
-            own(v);
-            auto t = byid.find((int)v);
-            if (v && t != byid.end() && t->second->cls != dn) own(get_i(t->second, "fkiddn"));
+            const Rec *t = fk_rec(kv.first, kv.second, v);
+            if (t && t->cls == dn) own(v);
+            else if (t) own(get_i(t, "fkiddn"));
         }
     }
-    for (int id : owners) note(notes, 'U', dn, id, byid[id], dup(byid[id]));
+    for (int id : owners) note(notes, 'U', dn, id, find_rec(dn, id), dup(find_rec(dn, id)));
 }
 
 Result *commit(std::vector<Op> &ops, std::vector<Note> &notes, std::string &err) {
