@@ -88,10 +88,14 @@ namespace Backend.Tests.Config
             var ps = PhoneSystem.Root;
             var ext = ps.GetTenant().CreateExtension("1001");
             ext.FirstName = "Ann";
+            ext.VMEnabled = true;
+            ext.VMPIN = "4321";
             ext.Save();
 
             var read = (Extension)ps.GetDNByNumber("1001");
             Assert.Equal("Ann", read.FirstName);
+            Assert.True(read.VMEnabled);
+            Assert.Equal("4321", read.VMPIN);
             read.FirstName = "Bea";
             read.Save();
             Assert.Equal("Bea", ((Extension)ps.GetDNByNumber("1001")).FirstName);
