@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using SOLLAVEX.Configuration;
 using SOLLAVEX.Configuration.Exceptions;
 using SOLLAVEX.PBXAPI;
 using Xunit;
+using static Backend.Tests.Config.PbxRecords;
 
 namespace Backend.Tests.Config
 {
@@ -18,56 +17,6 @@ namespace Backend.Tests.Config
     [Collection("PhoneSystem")]
     public class DeviceAndCallControlTests
     {
-        // Records the PBX itself writes (connections, detected devices) go straight into the store.
-        [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
-        static extern IntPtr construct_WParamListHolder(IntPtr original);
-        [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
-        static extern void destruct_WParamListHolder(IntPtr obj);
-        [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
-        static extern void set_paramlist_int32(IntPtr obj, string name, uint value);
-        [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
-        static extern void set_paramlist_string(IntPtr obj, string name, [MarshalAs(UnmanagedType.LPUTF8Str)] string value);
-        [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool update_object(IntPtr obj, string cls, string idField);
-        [DllImport("tcxpscom_native", CallingConvention = CallingConvention.Cdecl)]
-        static extern bool delete_object(IntPtr obj, string cls, string idField);
-
-        static IntPtr PbxRecord(string cls, params (string name, object value)[] fields)
-        {
-            var p = construct_WParamListHolder(IntPtr.Zero);
-            foreach (var (name, value) in fields)
-                if (value is int i) set_paramlist_int32(p, name, (uint)i);
-                else set_paramlist_string(p, name, (string)value);
-            Assert.True(update_object(p, cls, "ID"));
-            return p;
-        }
-
-        static void DropRecord(IntPtr p, string cls)
-        {
-            delete_object(p, cls, "ID");
-            destruct_WParamListHolder(p);
-        }
-
-        /// <summary>The PBX command log lines that running the action added.</summary>
-        static string[] Logged(Action run)
-        {
-            var path = Environment.GetEnvironmentVariable("TCXPSCOM_PBX_LOG");
-            long start = File.Exists(path) ? new FileInfo(path).Length : 0;
-            run();
-            if (!File.Exists(path))
-                return new string[0];
-            using var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            fs.Seek(start, SeekOrigin.Begin);
-            return new StreamReader(fs).ReadToEnd().Split('\n', StringSplitOptions.RemoveEmptyEntries);
-        }
-
-        static Extension NewExtension(string number)
-        {
-            var ext = PhoneSystem.Root.GetTenant().CreateExtension(number);
-            ext.Save();
-            return ext;
-        }
-
         [Fact]
         public void PhoneDeviceOnExtensionIsSavedReadBackAndRemoved()
         {
@@ -116,28 +65,21 @@ namespace Backend.Tests.Config
         [Fact]
         public void DetectedDeviceFromThePbxIsListedAndDeleted()
         {
-            var rec = PbxRecord("DEVINFO", ("devicemac", "B-00a0b0c0d0e0"), ("deviceip", "192.0.2.20"),
-                                ("deviceuseragent", "B-Maker B-100"), ("devinfotimestamp", "2024-05-01 08:05:00"));
-            try
-            {
-                var dev = PhoneSystem.Root.GetDetectedDevices().Single(d => d.MAC == "B-00a0b0c0d0e0");
-                Assert.Equal(("192.0.2.20", "B-Maker B-100"), (dev.NetworkAddress, dev.UserAgent));
-                Assert.Equal(new DateTime(2024, 5, 1, 8, 5, 0, DateTimeKind.Utc), dev.DetectedAt);
+            Put("DEVINFO", ("devicemac", "B-00a0b0c0d0e0"), ("deviceip", "192.0.2.20"),
+                ("deviceuseragent", "B-Maker B-100"), ("devinfotimestamp", "2024-05-01 08:05:00"));
+            var dev = PhoneSystem.Root.GetDetectedDevices().Single(d => d.MAC == "B-00a0b0c0d0e0");
+            Assert.Equal(("192.0.2.20", "B-Maker B-100"), (dev.NetworkAddress, dev.UserAgent));
+            Assert.Equal(new DateTime(2024, 5, 1, 8, 5, 0, DateTimeKind.Utc), dev.DetectedAt);
 
-                dev.Delete();
-                Assert.DoesNotContain(PhoneSystem.Root.GetDetectedDevices(), d => d.MAC == "B-00a0b0c0d0e0");
-            }
-            finally
-            {
-                destruct_WParamListHolder(rec);
-            }
+            dev.Delete();
+            Assert.DoesNotContain(PhoneSystem.Root.GetDetectedDevices(), d => d.MAC == "B-00a0b0c0d0e0");
         }
 
         [Fact]
         public void CallControlOnAnActiveConnectionIsLogged()
         {
             var (a, b) = (NewExtension("2002"), NewExtension("2003"));
-            var conn = PbxRecord("CONNECTION", ("callid", 2500), ("legid", 1), ("dnid", a.ID));
+            var conn = Put("CONNECTION", ("callid", 2500), ("legid", 1), ("dnid", a.ID));
             try
             {
                 var ps = PhoneSystem.Root;
@@ -166,7 +108,7 @@ namespace Backend.Tests.Config
             }
             finally
             {
-                DropRecord(conn, "CONNECTION");
+                Drop("CONNECTION", conn);
                 a.Delete();
                 b.Delete();
             }
@@ -176,7 +118,7 @@ namespace Backend.Tests.Config
         public void CallControlByNumberAndCallIdIsLogged()
         {
             var (a, b) = (NewExtension("2004"), NewExtension("2005"));
-            var conn = PbxRecord("CONNECTION", ("callid", 2501), ("legid", 1), ("dnid", a.ID));
+            var conn = Put("CONNECTION", ("callid", 2501), ("legid", 1), ("dnid", a.ID));
             try
             {
                 var ps = PhoneSystem.Root;
@@ -215,7 +157,7 @@ namespace Backend.Tests.Config
             }
             finally
             {
-                DropRecord(conn, "CONNECTION");
+                Drop("CONNECTION", conn);
                 a.Delete();
                 b.Delete();
             }
@@ -225,7 +167,7 @@ namespace Backend.Tests.Config
         public void PbxConnectionFacadeForwardsToPhoneSystem()
         {
             var (a, b) = (NewExtension("2006"), NewExtension("2007"));
-            var conn = PbxRecord("CONNECTION", ("callid", 2502), ("legid", 2), ("dnid", a.ID));
+            var conn = Put("CONNECTION", ("callid", 2502), ("legid", 2), ("dnid", a.ID));
             try
             {
                 var ac = PhoneSystem.Root.GetActiveConnectionsByCallID()[2502].Single();
@@ -279,7 +221,7 @@ namespace Backend.Tests.Config
             }
             finally
             {
-                DropRecord(conn, "CONNECTION");
+                Drop("CONNECTION", conn);
                 a.Delete();
                 b.Delete();
             }

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using SOLLAVEX.Configuration;
 using SOLLAVEX.Configuration.Exceptions;
 using Xunit;
+using static Backend.Tests.Config.PbxRecords;
 
 namespace Backend.Tests.Config
 {
@@ -17,63 +18,6 @@ namespace Backend.Tests.Config
     [Collection("PhoneSystem")]
     public class DnJobsTests
     {
-        #region the PBX's side: native generic record functions
-
-        const string Lib = "tcxpscom_native";
-        [DllImport(Lib)] static extern IntPtr construct_WParamListHolder(IntPtr holder);
-        [DllImport(Lib)] static extern void destruct_WParamListHolder(IntPtr obj);
-        [DllImport(Lib)] static extern void ReleaseArray_WParamListHolder_all(IntPtr arr);
-        [DllImport(Lib)] static extern IntPtr get_WParamListHolder_by_string_value(string cls, string field, [MarshalAs(UnmanagedType.LPUTF8Str)] string v, out int sz);
-        [DllImport(Lib)] static extern uint get_paramlist_int32(IntPtr obj, string name);
-        [DllImport(Lib)] static extern void set_paramlist_int32(IntPtr obj, string name, uint v);
-        [DllImport(Lib)] static extern IntPtr get_paramlist_string(IntPtr obj, string name);
-        [DllImport(Lib)] static extern void set_paramlist_string(IntPtr obj, string name, [MarshalAs(UnmanagedType.LPUTF8Str)] string v);
-        [DllImport(Lib)] static extern void set_paramlist_binary(IntPtr obj, string name, byte[] data, int sz);
-        [DllImport(Lib)] static extern IntPtr get_paramlist_stringarray(IntPtr obj, string name, out int sz);
-        [DllImport(Lib)] static extern void Release_paramlist_stringarray(IntPtr arr);
-        [DllImport(Lib)] static extern bool update_object(IntPtr obj, string cls, string idField);
-        [DllImport(Lib)] static extern bool delete_object(IntPtr obj, string cls, string idField);
-
-        /// <summary>Writes one record of a class as the PBX does; returns its ID.</summary>
-        static int Put(string cls, params (string name, object value)[] fields)
-        {
-            var p = construct_WParamListHolder(IntPtr.Zero);
-            try
-            {
-                foreach (var (name, value) in fields)
-                    switch (value)
-                    {
-                        case int i: set_paramlist_int32(p, name, (uint)i); break;
-                        case byte[] b: set_paramlist_binary(p, name, b, b.Length); break;
-                        default: set_paramlist_string(p, name, value.ToString()); break;
-                    }
-                Assert.True(update_object(p, cls, "ID"));
-                return (int)get_paramlist_int32(p, "ID");
-            }
-            finally
-            {
-                destruct_WParamListHolder(p);
-            }
-        }
-
-        static bool Drop(string cls, int id, string idField = "ID")
-        {
-            var p = construct_WParamListHolder(IntPtr.Zero);
-            set_paramlist_int32(p, idField, (uint)id);
-            try { return delete_object(p, cls, idField); }
-            finally { destruct_WParamListHolder(p); }
-        }
-
-        #endregion
-
-        static Extension NewExtension(string number, Action<Extension> setup = null)
-        {
-            var ext = PhoneSystem.Root.GetTenant().CreateExtension(number);
-            setup?.Invoke(ext);
-            ext.Save();
-            return ext;
-        }
-
         /// <summary>Runs the action with every notification of the given entity collected as "op:object".</summary>
         static List<string> Notified(string entity, Func<NotificationEventArgs, string> show, Action action)
         {
@@ -109,7 +53,7 @@ namespace Backend.Tests.Config
                 var prms = get_paramlist_stringarray(rec, "params", out int n);
                 Assert.Equal(new[] { "disk", "90%" }, Enumerable.Range(0, n).Select(i => Marshal.PtrToStringUTF8(Marshal.ReadIntPtr(prms, i * IntPtr.Size))));
                 Release_paramlist_stringarray(prms);
-                Assert.True(Drop("eventlog", (int)get_paramlist_int32(rec, "ideventlog"), "ideventlog"));
+                Assert.True(Drop("eventlog", (int)get_paramlist_int32(rec, "ideventlog")));
             }
             finally
             {

@@ -19,9 +19,7 @@ namespace Backend.Tests.Config
         static Extension NewExtension(string number)
         {
             Drop(number);
-            var ext = Ps.GetTenant().CreateExtension(number);
-            ext.Save();
-            return ext;
+            return PbxRecords.NewExtension(number);
         }
 
         static void Drop(params string[] numbers)

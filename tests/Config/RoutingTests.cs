@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
-using System.Runtime.InteropServices;
 using SOLLAVEX.Configuration;
 using SOLLAVEX.Configuration.Exceptions;
 using Xunit;
+using static Backend.Tests.Config.PbxRecords;
 
 namespace Backend.Tests.Config
 {
@@ -14,59 +14,17 @@ namespace Backend.Tests.Config
     [Collection("PhoneSystem")]
     public class RoutingTests
     {
-        // The PBX's own part: type tables written straight into the store (the rule types stay there).
-        [DllImport("tcxpscom_native")] static extern IntPtr construct_WParamListHolder(IntPtr none);
-        [DllImport("tcxpscom_native")] static extern void destruct_WParamListHolder(IntPtr obj);
-        [DllImport("tcxpscom_native")] static extern uint get_paramlist_int32(IntPtr obj, string name);
-        [DllImport("tcxpscom_native")] static extern void set_paramlist_int32(IntPtr obj, string name, uint v);
-        [DllImport("tcxpscom_native")] static extern void set_paramlist_string(IntPtr obj, string name, [MarshalAs(UnmanagedType.LPUTF8Str)] string v);
-        [DllImport("tcxpscom_native")] static extern bool update_object(IntPtr obj, string cls, string idField);
-        [DllImport("tcxpscom_native")] static extern bool delete_object(IntPtr obj, string cls, string idField);
-        [DllImport("tcxpscom_native")] static extern IntPtr get_WParamListHolder_all(string cls, out int sz);
-        [DllImport("tcxpscom_native")] static extern void ReleaseArray_WParamListHolder_all(IntPtr arr);
-
-        static int Put(string cls, int id, params object[] nameValue)
-        {
-            var p = construct_WParamListHolder(IntPtr.Zero);
-            try
-            {
-                set_paramlist_int32(p, "id", (uint)id);
-                for (int k = 0; k < nameValue.Length; k += 2)
-                    if (nameValue[k + 1] is int i) set_paramlist_int32(p, (string)nameValue[k], (uint)i);
-                    else set_paramlist_string(p, (string)nameValue[k], (string)nameValue[k + 1]);
-                Assert.True(update_object(p, cls, "id"));
-                return (int)get_paramlist_int32(p, "id");
-            }
-            finally { destruct_WParamListHolder(p); }
-        }
-
-        static void Drop(string cls, int id)
-        {
-            var p = construct_WParamListHolder(IntPtr.Zero);
-            set_paramlist_int32(p, "id", (uint)id);
-            delete_object(p, cls, "id");
-            destruct_WParamListHolder(p);
-        }
-
-        static int Count(string cls)
-        {
-            var arr = get_WParamListHolder_all(cls, out int n);
-            for (int k = 0; k < n; k++) destruct_WParamListHolder(Marshal.ReadIntPtr(arr, k * IntPtr.Size));
-            ReleaseArray_WParamListHolder_all(arr);
-            return n;
-        }
-
         // A change of the configuration server record makes the library drop its type caches.
-        static void PbxChanged() => Drop("CFGSERVER", Put("CFGSERVER", 0, "name", "D-reload"));
+        static void PbxChanged() => Drop("CFGSERVER", Put("CFGSERVER", ("name", "D-reload")));
 
         static readonly Lazy<bool> types = new Lazy<bool>(() =>
         {
             foreach (RuleHoursType t in Enum.GetValues(typeof(RuleHoursType)))
-                Put("RULEHOURS", (int)t, "description", t.ToString(), "inboundrules", 1, "extensionrules", 1);
+                Put("RULEHOURS", ("id", (int)t), ("description", t.ToString()), ("inboundrules", 1), ("extensionrules", 1));
             foreach (RuleConditionType t in Enum.GetValues(typeof(RuleConditionType)))
-                Put("RULECONDITION", (int)t, "description", t.ToString(), "inboundrules", 1, "extensionrules", 1);
+                Put("RULECONDITION", ("id", (int)t), ("description", t.ToString()), ("inboundrules", 1), ("extensionrules", 1));
             foreach (RuleCallTypeType t in Enum.GetValues(typeof(RuleCallTypeType)))
-                Put("RULECALLTYPE", (int)t, "description", t.ToString(), "inboundrules", 1, "extensionrules", 1);
+                Put("RULECALLTYPE", ("id", (int)t), ("description", t.ToString()), ("inboundrules", 1), ("extensionrules", 1));
             PbxChanged();
             return true;
         });
@@ -119,10 +77,10 @@ namespace Backend.Tests.Config
         public void GatewayKeepsParameterBindingsAndCodecsInOrder()
         {
             var ps = Ps;
-            int par = Put("GWPAR", 0, "value", "D-PAR", "description", "caller", "enabled", 1, "canhavedid", 1);
-            int val = Put("GWPARVALUE", 0, "value", "D-VAL", "description", "from field", "enabled", 1);
-            int link = Put("GWPAR2PARVALUE", 0, "fkidgwpar", par, "fkidgwparvalue", val, "linktype", 1); // inbound
-            int off = Put("GWPAR", 0, "value", "D-OFF", "enabled", 0);
+            int par = Put("GWPAR", ("value", "D-PAR"), ("description", "caller"), ("enabled", 1), ("canhavedid", 1));
+            int val = Put("GWPARVALUE", ("value", "D-VAL"), ("description", "from field"), ("enabled", 1));
+            int link = Put("GWPAR2PARVALUE", ("fkidgwpar", par), ("fkidgwparvalue", val), ("linktype", 1)); // inbound
+            int off = Put("GWPAR", ("value", "D-OFF"), ("enabled", 0));
             PbxChanged();
             var c1 = ps.CreateCodec(); c1.Name = "D-G711"; c1.RFCName = "PCMU"; c1.SamplingRate = 8000; c1.Save();
             var c2 = ps.CreateCodec(); c2.Name = "D-G722"; c2.RFCName = "G722"; c2.SamplingRate = 16000; c2.Save();

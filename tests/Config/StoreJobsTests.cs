@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using SOLLAVEX.Configuration;
 using SOLLAVEX.Configuration.Exceptions;
 using SOLLAVEX.PBXAPI;
@@ -124,8 +123,7 @@ namespace Backend.Tests.Config
                 Assert.Contains("9999", failed.Message);
 
                 var to = Guid.NewGuid().ToString("N");
-                ps.MakeCall("1002", to);
-                var log = File.ReadAllLines(Environment.GetEnvironmentVariable("TCXPSCOM_PBX_LOG"));
+                var log = PbxRecords.Logged(() => ps.MakeCall("1002", to));
                 Assert.Contains("make_call from=\"1002\" to=\"" + to + "\"", log);
             }
             finally
