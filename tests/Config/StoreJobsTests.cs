@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using SOLLAVEX.Configuration;
 using SOLLAVEX.Configuration.Exceptions;
 using SOLLAVEX.PBXAPI;
@@ -88,10 +87,14 @@ namespace Backend.Tests.Config
             var ps = PhoneSystem.Root;
             var ext = ps.GetTenant().CreateExtension("1001");
             ext.FirstName = "Ann";
+            ext.VMEnabled = true;
+            ext.VMPIN = "4321";
             ext.Save();
 
             var read = (Extension)ps.GetDNByNumber("1001");
             Assert.Equal("Ann", read.FirstName);
+            Assert.True(read.VMEnabled);
+            Assert.Equal("4321", read.VMPIN);
             read.FirstName = "Bea";
             read.Save();
             Assert.Equal("Bea", ((Extension)ps.GetDNByNumber("1001")).FirstName);
@@ -120,8 +123,7 @@ namespace Backend.Tests.Config
                 Assert.Contains("9999", failed.Message);
 
                 var to = Guid.NewGuid().ToString("N");
-                ps.MakeCall("1002", to);
-                var log = File.ReadAllLines(Environment.GetEnvironmentVariable("TCXPSCOM_PBX_LOG"));
+                var log = PbxRecords.Logged(() => ps.MakeCall("1002", to));
                 Assert.Contains("make_call from=\"1002\" to=\"" + to + "\"", log);
             }
             finally
