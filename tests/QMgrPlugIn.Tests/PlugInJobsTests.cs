@@ -139,6 +139,42 @@ namespace QMgrPlugIn.Tests
         }
 
         [Fact]
+        public void AgentAwayWithAnExternalForwardIsDialledThere()
+        {
+            var ps = PhoneSystem.Root;
+            var uid = Q("800").UID;
+            var ext = (Extension)ps.GetDNByNumber("101");
+            var away = ext.CreateFwdProfile("Away");
+            away.ForceQueueStatus = -1;
+            var rule = ext.CreateForwardingRule();
+            rule.Conditions.Condition = ps.GetRuleConditionByType(RuleConditionType.PhoneNotRegistered);
+            rule.Conditions.CallType = ps.GetRuleCallTypeByType(RuleCallTypeType.AllCalls);
+            rule.Conditions.Hours = ps.GetRuleHourTypeByType(RuleHoursType.AllHours);
+            rule.Forward.To = DestinationType.External;
+            rule.Forward.External = "5550101";
+            away.ForwardingRules = new[] { rule };
+            ext.FwdProfiles = new[] { ext.CurrentProfile, away };
+            ext.CurrentProfile = away;
+            ps.SetParameter("ALLOWFWDTOEXTFROMGRP", "1");
+            ext.Save();
+            try
+            {
+                Assert.True(Until(() => Ag("101").DialNumber == "5550101"));
+                Assert.Equal(Agent.Availability.Avail, Ag("101").IsAvailableForPoll(uid));
+            }
+            finally
+            {
+                Change<Extension>("101", x =>
+                {
+                    x.CurrentProfile = x.FwdProfiles.Single(f => f.Name == "Available");
+                    x.FwdProfiles = new[] { x.CurrentProfile };
+                });
+                ps.DeleteParameter("ALLOWFWDTOEXTFROMGRP");
+            }
+            Assert.True(Until(() => Ag("101").DialNumber == "101"));
+        }
+
+        [Fact]
         public void AgentLoggingOutIsNotPolledAndItsLogoutIsCounted()
         {
             var uid = Q("800").UID;
