@@ -394,6 +394,7 @@ namespace QMgrPlugIn
 
                     // UserRequestedCallback does nothing if the callback wait time is not reached
                     // or the in-call is gone, for example after the 603 reject above.
+                    _dtmf_menu = new DTMFMenu(this);
                     UserRequestedCallback();
                     break;
             }
