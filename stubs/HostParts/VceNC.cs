@@ -2,11 +2,15 @@
 // music boxes in memory, records what the plug-in asks of each call, and raises the engine's
 // events on its own event thread, as an engine would. No media and no SIP on the wire. The
 // "host side" members (DeliverCall, Remote*) let a test or a try act as the far end.
+// It also plays the PBX's part for its calls: each call leg the PBX would report is written as a
+// CONNECTION record into the configuration store stand-in (PbxCall below), whose commit tells the
+// store's listeners as any other change does.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace VceNC
@@ -219,6 +223,14 @@ namespace VceNC
 
         readonly AutoPhone _phone;
 
+        // The PBX's view: the PBX call this dialog is in, its two legs, and the PBX call the
+        // engine has left to its far parties (joined or transferred) until the host hangs it up.
+        PbxCall _pbx;
+        PbxCall.Leg _own, _peer;
+        PbxCall _left;
+        string _hand_over_to;
+        int _hand_over_status;
+
         public string CallGUID { get; } = Guid.NewGuid().ToString();
         public CallInfo Info { get; } = new CallInfo();
         public string From { get; set; }
@@ -266,8 +278,64 @@ namespace VceNC
                 State = state;
                 if (state == CallState.Terminated)
                     EndedWith = (Failure)arg;
+                ReportToPbx(state);
             }
             Raise(ev, arg);
+        }
+
+        /// <summary>
+        /// The PBX's records of the legs, written before the engine's event is raised: an answered
+        /// incoming call is the caller's leg and this phone's; a dialled call is this phone's leg
+        /// and the dialled party's, ringing, with the URI's tag3cx; the end of the dialog drops
+        /// this phone's leg and, unless the call was handed over (join, transfer), the peer's.
+        /// </summary>
+        void ReportToPbx(CallState state)
+        {
+            switch (state)
+            {
+                case CallState.Ringing:
+                    _pbx = new PbxCall();
+                    _own = _pbx.Add(_phone.Name, PbxCall.Dialing, AttachedData);
+                    _peer = _pbx.Add(UriUser(Dialled), PbxCall.Ringing, UriTag(Dialled));
+                    break;
+                case CallState.Established:
+                    if (_pbx == null)
+                    {
+                        _pbx = new PbxCall();
+                        _peer = _pbx.Add(Info.PeerUser, PbxCall.Connected, null);
+                        _own = _pbx.Add(_phone.Name, PbxCall.Connected, AttachedData);
+                    }
+                    else
+                    {
+                        _peer.SetStatus(PbxCall.Connected);
+                        _own.SetStatus(PbxCall.Connected);
+                    }
+                    break;
+                case CallState.Terminated:
+                    if (_pbx == null)
+                        break;
+                    if (_hand_over_to != null)
+                    {
+                        _pbx.Add(_hand_over_to, _hand_over_status, null);
+                        _left = _pbx;
+                    }
+                    else
+                        _pbx.Remove(_peer);
+                    _pbx.Remove(_own);
+                    break;
+            }
+        }
+
+        static string UriUser(string uri)
+        {
+            int at = uri.IndexOf('@'), start = uri.IndexOf("sip:") + 4;
+            return at > start ? uri.Substring(start, at - start) : uri;
+        }
+
+        static Dictionary<string, string> UriTag(string uri)
+        {
+            var tag = uri.TrimEnd('>').Split(';').FirstOrDefault(p => p.StartsWith("tag3cx="));
+            return tag == null ? null : new Dictionary<string, string> { { "tag3cx", tag.Substring(7) } };
         }
 
         void Raise(CallNotifyEvent ev, object arg)
@@ -331,7 +399,10 @@ namespace VceNC
             lock (Transfers)
                 Transfers.Add(uri);
             if (Live)
+            {
+                HandOver(UriUser(uri), PbxCall.Ringing);
                 Enter(CallState.Terminated, OnTerminated, new Failure(202, "Transferred"));
+            }
             else
                 Raise(OnTransferFailed, new Failure(481, "Call does not exist"));
         }
@@ -343,14 +414,33 @@ namespace VceNC
         {
             JoinedWith = other;
             other.JoinedWith = this;
+            // The other call's far party takes its place in this call's PBX call.
+            if (other._peer != null)
+                HandOver(other._peer.Number, PbxCall.Connected);
             Enter(CallState.Terminated, OnTerminated, new Failure(202, "Joined"));
             other.Enter(CallState.Terminated, other.OnTerminated, new Failure(202, "Joined"));
+            other._left = _left;
         }
 
+        void HandOver(string number, int status)
+        {
+            lock (this)
+            {
+                _hand_over_to = number;
+                _hand_over_status = status;
+            }
+        }
+
+        /// <summary>
+        /// Kept on this phone's leg of the PBX call, as the PBX keeps it with the connection.
+        /// </summary>
         public void SetAttachedData(string key, string value)
         {
             lock (AttachedData)
                 AttachedData[key] = value;
+            lock (this)
+                if (Live && _own != null)
+                    _own.Set(key, value);
         }
 
         public bool StartRecording(string file)
@@ -382,10 +472,17 @@ namespace VceNC
                 Enter(CallState.Terminated, OnTerminated, new Failure(code, text));
         }
 
-        /// <summary>The far end hangs up.</summary>
+        /// <summary>
+        /// The far end hangs up; after a join or a transfer, the parties the engine left talking
+        /// in the PBX hang up.
+        /// </summary>
         public void RemoteHangUp()
         {
-            Enter(CallState.Terminated, OnTerminated, new Failure(200, "Hang up"));
+            if (Live)
+                Enter(CallState.Terminated, OnTerminated, new Failure(200, "Hang up"));
+            else
+                lock (this)
+                    _left?.End();
         }
 
         /// <summary>The far end presses a key.</summary>
@@ -394,5 +491,124 @@ namespace VceNC
             if (State == CallState.Established)
                 Raise(OnDTMF, new Dtmf(key, duration));
         }
+    }
+
+    /// <summary>
+    /// One call as the PBX reports it: each leg is a CONNECTION record in the configuration store
+    /// (callid, legid, dnid of the leg's owner or extnumber for a party with no DN, statusEvent,
+    /// chid, and the attached data as further fields), written through the store's generic
+    /// parameter-list functions. The store's commit tells its listeners, so the configuration
+    /// library reports each leg inserted, changed or deleted.
+    /// </summary>
+    sealed class PbxCall
+    {
+        internal const int Dialing = 2, Ringing = 3, Connected = 4;
+
+        static int _last_id;
+
+        readonly List<Leg> _legs = new List<Leg>();
+        int _last_leg;
+
+        internal int Id { get; } = Interlocked.Increment(ref _last_id);
+
+        internal Leg Add(string number, int status, Dictionary<string, string> data)
+        {
+            lock (this)
+            {
+                var leg = new Leg(this, ++_last_leg, number, status, data);
+                _legs.Add(leg);
+                return leg;
+            }
+        }
+
+        internal void Remove(Leg leg)
+        {
+            lock (this)
+                if (leg != null && _legs.Remove(leg))
+                    leg.Delete();
+        }
+
+        /// <summary>The PBX ends the call: every leg left goes.</summary>
+        internal void End()
+        {
+            lock (this)
+            {
+                foreach (var leg in _legs)
+                    leg.Delete();
+                _legs.Clear();
+            }
+        }
+
+        internal sealed class Leg
+        {
+            readonly PbxCall _call;
+            IntPtr _rec;
+
+            internal string Number { get; }
+
+            internal Leg(PbxCall call, int id, string number, int status, Dictionary<string, string> data)
+            {
+                _call = call;
+                Number = number ?? "";
+                _rec = construct_WParamListHolder(IntPtr.Zero);
+                set_paramlist_int32(_rec, "callid", (uint)call.Id);
+                set_paramlist_int32(_rec, "legid", (uint)id);
+                set_paramlist_string(_rec, "chid", "pbx-" + call.Id);
+                var dn = number == null ? null : SOLLAVEX.Configuration.PhoneSystem.Root.GetDNByNumber(number);
+                set_paramlist_int32(_rec, "dnid", dn == null ? 0 : (uint)dn.ID);
+                if (dn == null)
+                    set_paramlist_string(_rec, "extnumber", Number);
+                set_paramlist_int32(_rec, "statusEvent", (uint)status);
+                if (data != null)
+                    lock (data)
+                        foreach (var kv in data)
+                            set_paramlist_string(_rec, kv.Key, kv.Value);
+                update_object(_rec, "CONNECTION", "ID");
+            }
+
+            internal void SetStatus(int status)
+            {
+                lock (_call)
+                    if (_rec != IntPtr.Zero)
+                    {
+                        set_paramlist_int32(_rec, "statusEvent", (uint)status);
+                        update_object(_rec, "CONNECTION", "ID");
+                    }
+            }
+
+            internal void Set(string name, string value)
+            {
+                lock (_call)
+                    if (_rec != IntPtr.Zero)
+                    {
+                        set_paramlist_string(_rec, name, value);
+                        update_object(_rec, "CONNECTION", "ID");
+                    }
+            }
+
+            internal void Delete()
+            {
+                if (_rec == IntPtr.Zero)
+                    return;
+                delete_object(_rec, "CONNECTION", "ID");
+                destruct_WParamListHolder(_rec);
+                _rec = IntPtr.Zero;
+            }
+        }
+
+        const string Store = "tcxpscom_native";
+
+        [DllImport(Store, CallingConvention = CallingConvention.Cdecl)]
+        static extern IntPtr construct_WParamListHolder(IntPtr original);
+        [DllImport(Store, CallingConvention = CallingConvention.Cdecl)]
+        static extern void destruct_WParamListHolder(IntPtr obj);
+        [DllImport(Store, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        static extern void set_paramlist_int32(IntPtr obj, string name, uint data);
+        [DllImport(Store, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        static extern void set_paramlist_string(IntPtr obj, string name, [MarshalAs(UnmanagedType.LPUTF8Str)] string utf8);
+        [DllImport(Store, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        static extern bool update_object(IntPtr obj, string classname, string idfield);
+        [DllImport(Store, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        static extern bool delete_object(IntPtr obj, string classname, string idfield);
     }
 }
