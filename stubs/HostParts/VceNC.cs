@@ -303,7 +303,7 @@ namespace VceNC
         /// <summary>
         /// The PBX's records of the legs, written before the engine's event is raised: an answered
         /// incoming call is the caller's leg and this phone's; a dialled call is this phone's leg
-        /// and the dialled party's, ringing, with the URI's tag3cx; the end of the dialog drops
+        /// and the dialled party's, ringing, with the URI's tag; the end of the dialog drops
         /// this phone's leg and, unless the call was handed over (join, transfer), the peer's.
         /// </summary>
         void ReportToPbx(CallState state)
@@ -351,8 +351,8 @@ namespace VceNC
 
         static Dictionary<string, string> UriTag(string uri)
         {
-            var tag = uri.TrimEnd('>').Split(';').FirstOrDefault(p => p.StartsWith("tag3cx="));
-            return tag == null ? null : new Dictionary<string, string> { { "tag3cx", tag.Substring(7) } };
+            var tag = uri.TrimEnd('>').Split(';').Skip(1).Select(p => p.Split('=')).FirstOrDefault(p => p.Length == 2 && p[0].StartsWith("tag"));
+            return tag == null ? null : new Dictionary<string, string> { { tag[0], tag[1] } };
         }
 
         void Raise(CallNotifyEvent ev, object arg)

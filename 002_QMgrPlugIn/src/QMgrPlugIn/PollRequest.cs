@@ -172,9 +172,9 @@ namespace QMgrPlugIn
                 if (!_in_progress)
                     return true;
                 TimeSpan left = _round_expires_at - DateTime.UtcNow;
-                // A round that has already run out (left <= 0) still accepts, and adding then
-                // starts a new round.
-                if (left.TotalSeconds > 0 && left.TotalSeconds < MinRingingTime)
+                // A round that has run out accepts once its expiry has run (it cancels every call
+                // in the request), and adding then starts a new round.
+                if (_expired_round != null && left.TotalSeconds < MinRingingTime)
                     return false;
                 if (_pcalls.Count >= _qc.OwnerQueue.MaxAgentsInPoll)
                     return false; // no room
