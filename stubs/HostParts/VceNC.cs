@@ -1,7 +1,7 @@
 // Stand-in for the host's SIP engine (VceNC), which is not here: it keeps phones, calls and
 // music boxes in memory, records what the plug-in asks of each call, and raises the engine's
 // events on its own event thread, as an engine would. No media and no SIP on the wire. The
-// "host side" members (DeliverCall, Remote*) let a test or a try act as the far end.
+// "host side" members (DeliverCall, Remote*, RefuseTransfers) let a test or a try act as the far end.
 // It also plays the PBX's part for its calls: each call leg the PBX would report is written as a
 // CONNECTION record into the configuration store stand-in (PbxCall below), whose commit tells the
 // store's listeners as any other change does.
@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace VceNC
 {
@@ -238,6 +239,9 @@ namespace VceNC
 
         static int _last_prompt_id;
 
+        /// <summary>The PBX learns of a hand-over this long after the engine's event (the plug-in's rounds are 50 ms apart).</summary>
+        const int PbxRoundTripMs = 100;
+
         readonly AutoPhone _phone;
 
         // The PBX's view: the PBX call this dialog is in, its two legs, and the PBX call the
@@ -247,6 +251,7 @@ namespace VceNC
         PbxCall _left;
         string _hand_over_to;
         int _hand_over_status;
+        Failure _transfer_refusal;
 
         public string CallGUID { get; } = Guid.NewGuid().ToString();
         public CallInfo Info { get; } = new CallInfo();
@@ -305,6 +310,8 @@ namespace VceNC
         /// incoming call is the caller's leg and this phone's; a dialled call is this phone's leg
         /// and the dialled party's, ringing, with the URI's tag; the end of the dialog drops
         /// this phone's leg and, unless the call was handed over (join, transfer), the peer's.
+        /// A call handed over keeps this phone's leg until the PBX has learnt of the hand-over,
+        /// a round trip after the engine's own event.
         /// </summary>
         void ReportToPbx(CallState state)
         {
@@ -335,6 +342,9 @@ namespace VceNC
                     {
                         _pbx.Add(_hand_over_to, _hand_over_status, null);
                         _left = _pbx;
+                        var (pbx, own) = (_pbx, _own);
+                        Task.Delay(PbxRoundTripMs).ContinueWith(t => pbx.Remove(own));
+                        break;
                     }
                     else
                         _pbx.Remove(_peer);
@@ -409,19 +419,20 @@ namespace VceNC
         public void StopAudio() { AudioStops++; }
 
         /// <summary>
-        /// A blind transfer: the call leaves the engine, ending with 202 as an accepted transfer.
+        /// A blind transfer: the call leaves the engine, ending with 202 as an accepted transfer,
+        /// unless the PBX refuses it (RefuseTransfers): the call then stays as it was.
         /// </summary>
         public void Transfer(string uri)
         {
             lock (Transfers)
                 Transfers.Add(uri);
-            if (Live)
+            if (Live && _transfer_refusal == null)
             {
                 HandOver(UriUser(uri), PbxCall.Ringing);
                 Enter(CallState.Terminated, OnTerminated, new Failure(202, "Transferred"));
             }
             else
-                Raise(OnTransferFailed, new Failure(481, "Call does not exist"));
+                Raise(OnTransferFailed, Live ? _transfer_refusal : new Failure(481, "Call does not exist"));
         }
 
         /// <summary>
@@ -481,6 +492,9 @@ namespace VceNC
             if (!Incoming && State == CallState.Ringing)
                 Enter(CallState.Established, OnEstablished, null);
         }
+
+        /// <summary>The PBX refuses this call's transfers from now on, e.g. 404 Not Found.</summary>
+        public void RefuseTransfers(int code, string text) { _transfer_refusal = new Failure(code, text); }
 
         /// <summary>The far end refuses a call this phone placed, e.g. 486 Busy Here.</summary>
         public void RemoteRefuse(int code, string text)
