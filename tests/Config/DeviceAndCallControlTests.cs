@@ -172,7 +172,7 @@ namespace Backend.Tests.Config
             {
                 var ac = PhoneSystem.Root.GetActiveConnectionsByCallID()[2502].Single();
 #pragma warning disable CS0618 // the facade is obsolete as a whole
-                using var pbx = new PBXConnection("192.0.2.1", 5482, "ignored", "ignored");
+                using var pbx = new PBXConnection("127.0.0.1", 5482, "ignored", "ignored");
                 var log = Logged(() =>
                 {
                     pbx.MakeCall("2006", "2007");
