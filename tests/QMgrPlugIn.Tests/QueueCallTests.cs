@@ -49,6 +49,40 @@ namespace QMgrPlugIn.Tests
             }
         }
 
+        [Fact]
+        public void CallersWaitingWhileTheOnlyAgentIsOnACallHearTheirPlaceInLine()
+        {
+            using (var q = new CallQueue("846", Strategy.Hunt, "1", x => { x.AnnounceQueuePosition = true; x.AnnouncementInterval = 10; }, A))
+            {
+                var own = Engine.CreatePhone(A);
+                own.Register();
+                var busy = own.MakeCall();
+                busy.Dial("<sip:5550102@127.0.0.1:5060>");
+                Assert.True(Until(() => q.Agent(A).AvailState == Agent.Availability.OnCall));
+                try
+                {
+                    var first = q.Call("5556009");
+                    var second = q.Call("5556010");
+                    Assert.Equal(QCall.QCallState.WaitingInQueue, second.QCall.State);
+                    foreach (var (caller, number) in new[] { (first, "NUM_1.wav"), (second, "NUM_2.wav") })
+                    {
+                        Assert.True(Until(() => { lock (caller.In.PlayedForeground) return caller.In.PlayedForeground.Count > 0; }, 13000));
+                        lock (caller.In.PlayedForeground)
+                            Assert.Equal(new[] { "YOUR_AT_POSITION.wav", number, "QUEUE_TOBE_CONNECTED.wav" },
+                                caller.In.PlayedForeground[0].Select(System.IO.Path.GetFileName));
+                    }
+                    first.HangUp();
+                    second.HangUp();
+                }
+                finally
+                {
+                    busy.RemoteHangUp();
+                    own.Dispose();
+                }
+                Assert.True(Until(q.AllAvailable));
+            }
+        }
+
         /// <summary>
         /// A first call is answered by the first agent dialled (who then has one call, some talk
         /// time and the shortest wait); the agents dialled for a second call, round by round.

@@ -167,8 +167,8 @@ namespace QMgrPlugIn
                 int pos = cq.GetCallPosition(_qc);
                 if (pos >= 0)
                 {
-                    // The position is zero-based, so one is added: index 0 is spoken as 1.
-                    var pl = new Prompt_Info[] { "YOUR_AT_POSITION", (pos + 1), "QUEUE_TOBE_CONNECTED" };
+                    // A waiting call's position starts with 1; a call being polled has the number of waiting calls ahead of it, so one is added.
+                    var pl = new Prompt_Info[] { "YOUR_AT_POSITION", (pos + (_qc.IsWaiting ? 0 : 1)), "QUEUE_TOBE_CONNECTED" };
                     PlayPrompt(true, pl);
                 }
             }
