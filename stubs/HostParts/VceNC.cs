@@ -346,8 +346,7 @@ namespace VceNC
                         Task.Delay(PbxRoundTripMs).ContinueWith(t => pbx.Remove(own));
                         break;
                     }
-                    else
-                        _pbx.Remove(_peer);
+                    _pbx.Remove(_peer);
                     _pbx.Remove(_own);
                     break;
             }

@@ -49,15 +49,29 @@ namespace QMgrPlugIn.Tests
             }
         }
 
+        /// <summary>
+        /// The agent's own phone calls a number outside the queue, so the agent is on a call of
+        /// its own until the returned action hangs it up.
+        /// </summary>
+        static Action OwnCall(string agent, string number)
+        {
+            var own = Engine.CreatePhone(agent);
+            own.Register();
+            var busy = own.MakeCall();
+            busy.Dial("<sip:" + number + "@127.0.0.1:5060>");
+            return () =>
+            {
+                busy.RemoteHangUp();
+                own.Dispose();
+            };
+        }
+
         [Fact]
         public void CallersWaitingWhileTheOnlyAgentIsOnACallHearTheirPlaceInLine()
         {
             using (var q = new CallQueue("846", Strategy.Hunt, "1", x => { x.AnnounceQueuePosition = true; x.AnnouncementInterval = 10; }, A))
             {
-                var own = Engine.CreatePhone(A);
-                own.Register();
-                var busy = own.MakeCall();
-                busy.Dial("<sip:5550102@127.0.0.1:5060>");
+                var hangUp = OwnCall(A, "5550102");
                 Assert.True(Until(() => q.Agent(A).AvailState == Agent.Availability.OnCall));
                 try
                 {
@@ -76,8 +90,7 @@ namespace QMgrPlugIn.Tests
                 }
                 finally
                 {
-                    busy.RemoteHangUp();
-                    own.Dispose();
+                    hangUp();
                 }
                 Assert.True(Until(q.AllAvailable));
             }
@@ -209,10 +222,7 @@ namespace QMgrPlugIn.Tests
             {
                 Change<Extension>(B, e => e.QueueStatus = QueueStatusType.LoggedOut);
                 Registrar.Unregister(PhoneSystem.Root.GetDNByNumber(C));
-                var own = Engine.CreatePhone(D);
-                own.Register();
-                var busy = own.MakeCall();
-                busy.Dial("<sip:5550100@127.0.0.1:5060>");
+                var hangUp = OwnCall(D, "5550100");
                 try
                 {
                     Assert.True(Until(() => q.Agent(B).AvailState == Agent.Availability.LoggedOut
@@ -224,8 +234,7 @@ namespace QMgrPlugIn.Tests
                 }
                 finally
                 {
-                    busy.RemoteHangUp();
-                    own.Dispose();
+                    hangUp();
                     Registrar.Register(PhoneSystem.Root.GetDNByNumber(C));
                     Change<Extension>(B, e => e.QueueStatus = QueueStatusType.LoggedIn);
                 }
@@ -263,18 +272,14 @@ namespace QMgrPlugIn.Tests
         {
             using (var q = new CallQueue("843", Strategy.Hunt, "1", A))
             {
-                var own = Engine.CreatePhone(A);
-                own.Register();
-                var busy = own.MakeCall();
-                busy.Dial("<sip:5550101@127.0.0.1:5060>");
+                var hangUp = OwnCall(A, "5550101");
                 Assert.True(Until(() => q.Agent(A).AvailState == Agent.Availability.OnCall));
 
                 var caller = q.Call("5556005");
                 Assert.Equal(QCall.QCallState.WaitingInQueue, caller.QCall.State);
                 caller.HangUp();
                 Assert.True(Until(() => q[QC.TotalCallsAbandoned] == 1));
-                busy.RemoteHangUp();
-                own.Dispose();
+                hangUp();
 
                 Assert.True(Until(q.AllAvailable));
                 Assert.False(Until(() => Phone("843").Calls.Any(c => !c.Incoming), 1500));
