@@ -234,7 +234,7 @@ namespace SOLLAVEX.Configuration
 		public Dictionary<string, string> VariableChoices
 		{
 			// ToDictionary throws if two stored entries share a varname.
-			get { return _myObj.list_gatewaytplvalue_fkidgateway.ToDictionary(x => x.varname, x => x.varvalue); }
+			get { return _myObj.list_gatewaytplvalue_fkidgateway == null ? new Dictionary<string, string>() : _myObj.list_gatewaytplvalue_fkidgateway.ToDictionary(x => x.varname, x => x.varvalue); }
 			set
 			{
 				_myObj.list_gatewaytplvalue_fkidgateway = value != null
@@ -255,7 +255,7 @@ namespace SOLLAVEX.Configuration
 			{
 				// Codecs are returned in ascending priority and resolved through the root's codec
 				// lookup by ID.
-				return _myObj.list_codec2gateway_fkidgateway.OrderBy(x => x.priority).Select(
+				return _myObj.list_codec2gateway_fkidgateway == null ? new Codec[0] : _myObj.list_codec2gateway_fkidgateway.OrderBy(x => x.priority).Select(
 					x => PhoneSystem.Root.GetCodecById(x.fkidcodec.ID)).ToArray();
 			}
 			set
