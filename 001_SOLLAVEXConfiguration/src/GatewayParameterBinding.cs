@@ -68,12 +68,16 @@ namespace SOLLAVEX.Configuration
 			get
 			{
 				// A known value from the root is preferred; otherwise the raw record is wrapped. A
-				// null link throws when its ID is read.
+				// null link yields null.
+				if (_myObj.fkidgwparvalue == null)
+				{
+					return null;
+				}
 				return PhoneSystem.Root.GetGatewayParameterValueById(_myObj.fkidgwparvalue.ID) ?? new GatewayParameterValue(_myObj.fkidgwparvalue);
 			}
 			set
 			{
-				// Null clears the link, after which reading Value throws.
+				// Null clears the link, after which reading Value returns null.
 				_myObj.fkidgwparvalue = value != null ? value.NativeObject : null;
 			}
 		}
