@@ -69,9 +69,9 @@ namespace SOLLAVEX.Configuration
                 return (byte)(_myObj.code[0] - '0');
             }
 
-            // Encodes by adding '0', so 255 is not written back as empty; it becomes the character
-            // with code 255 + 48.
-            set { _myObj.code = ((char)(value + '0')).ToString(); }
+            // Encodes a digit by adding '0'; 255 is written back as an empty code, the timeout
+            // keystroke.
+            set { _myObj.code = value == 0xFF ? string.Empty : ((char)(value + '0')).ToString(); }
         }
     }
 }
