@@ -204,6 +204,8 @@ namespace SOLLAVEX.Configuration.Interop {
         /// re-entering this method while it runs.
         /// </summary>
         public override void save() {
+            if (recursion_protect)
+                return;
             try {
                 if (!recursion_protect) {
                     recursion_protect = true;
@@ -222,6 +224,8 @@ namespace SOLLAVEX.Configuration.Interop {
         /// same re-entry flag.
         /// </summary>
         public override void reset() {
+            if (recursion_protect)
+                return;
             try {
                 if (!recursion_protect) {
                     recursion_protect = true;
@@ -438,6 +442,8 @@ namespace SOLLAVEX.Configuration.Interop {
         /// cycle of linked records from re-entering this method while it runs.
         /// </summary>
         public override void save() {
+            if (recursion_protect)
+                return;
             try {
                 if (!recursion_protect) {
                     recursion_protect = true;
