@@ -633,6 +633,7 @@ namespace SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void save()
 		{
+			bool setHere=false;
 			try
 			{
 				// The recursion_protect flag stops an endless loop. Related objects may call back
@@ -641,6 +642,7 @@ namespace SOLLAVEX.Configuration.Interop
 				if (!recursion_protect)
 				{
 					recursion_protect=true;
+					setHere=true;
 					
 					// SaveNoReset writes the pending relation value but keeps the loaded list, so
 					// the content stays readable afterwards without another native fetch.
@@ -652,8 +654,9 @@ namespace SOLLAVEX.Configuration.Interop
 			{
 				// The finally block always clears the flag, even when a related save throws, so
 				// later calls to save, delete or reset are not silently skipped. A nested call
-				// that found the flag already set also clears it on its way out.
-				recursion_protect=false;
+				// that found the flag already set leaves it for the outer call to clear.
+				if (setHere)
+					recursion_protect=false;
 			}
 		}
 		/// <summary>
