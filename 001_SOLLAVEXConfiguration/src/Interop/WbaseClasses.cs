@@ -548,11 +548,12 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            bool entered = false;
             try
             {
                 if (!recursion_protect)
                 {
-                    recursion_protect = true;
+                    recursion_protect = entered = true;
                     _fkidgwparvalue.SaveNoReset();
                     _fkidgwpar.SaveNoReset();
                 }
@@ -561,7 +562,7 @@ namespace SOLLAVEX.Configuration.Interop
             {
                 // The flag is cleared in finally so that an exception thrown by either linked save
                 // cannot leave it set and silently turn later save calls into no-ops.
-                recursion_protect = false;
+                if (entered) recursion_protect = false;
             }
         }
 
@@ -571,11 +572,12 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            bool entered = false;
             try
             {
                 if (!recursion_protect)
                 {
-                    recursion_protect = true;
+                    recursion_protect = entered = true;
                     _fkidgwparvalue.Reset();
                     _fkidgwpar.Reset();
                 }
@@ -584,7 +586,7 @@ namespace SOLLAVEX.Configuration.Interop
             {
                 // Cleared in finally for the same reason as in save, so a throwing Reset does not
                 // block every later reset.
-                recursion_protect = false;
+                if (entered) recursion_protect = false;
             }
         }
         #endregion
