@@ -181,6 +181,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)
