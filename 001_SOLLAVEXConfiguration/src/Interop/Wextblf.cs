@@ -278,6 +278,8 @@ namespace SOLLAVEX.Configuration.Interop
     /// </summary>
     public override void save()
     {
+      if (recursion_protect)
+        return;
       try
       {
         if (!recursion_protect)
@@ -301,6 +303,8 @@ namespace SOLLAVEX.Configuration.Interop
     /// </summary>
     public override void reset()
     {
+      if (recursion_protect)
+        return;
       try
       {
       if (!recursion_protect)
