@@ -171,7 +171,7 @@ namespace SOLLAVEX.Configuration.Interop
         {
             // IsValueCreated also counts a calendar that was only read, so a plain read is enough
             // to push it into the batch.
-            if (_fkidcalendar.IsValueChanged || _fkidcalendar.IsValueCreated)
+            if ((_fkidcalendar.IsValueChanged || _fkidcalendar.IsValueCreated) && _fkidcalendar.Value != null)
             {
                 _fkidcalendar.Value.apply_changes(update);
             }

@@ -359,7 +359,7 @@ namespace SOLLAVEX.Configuration.Interop
             // The linked calendar is written into the same batch before this rule, and only when
             // it was replaced or first loaded. This lets the rule's upsert refer to the calendar's
             // current state. No other link is pushed here; those are saved through save().
-            if (_fkidcalendar.IsValueChanged || _fkidcalendar.IsValueCreated) _fkidcalendar.Value.apply_changes(update);
+            if (_fkidcalendar.IsValueChanged || _fkidcalendar.IsValueCreated) _fkidcalendar.Value?.apply_changes(update);
         }
 
         internal override void after_batch_delete(WBatchUpdater update)
