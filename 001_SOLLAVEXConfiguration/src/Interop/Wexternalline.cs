@@ -697,13 +697,14 @@ namespace SOLLAVEX.Configuration.Interop
                             // that one neighbour is looked at, so a single pass sorts out a pair
                             // of adjacent rules whose order was swapped, not any longer
                             // reordering.
+                            cur_priority = rul_pri + 1;
                             var next_rule_pos = count;
                             if (next_rule_pos < _list_inboundrule_fkidexternalline.Value.Length)
                             {
                                 var next_rul = _list_inboundrule_fkidexternalline.Value[next_rule_pos];
                                 // A new neighbour has no stored priority to exchange, so no swap
-                                // is made. cur_priority is then left as it is and the current rule
-                                // keeps its priority.
+                                // is made. cur_priority then moves past the current rule's
+                                // priority, which that rule keeps.
                                 if (next_rul.ID != 0)
                                 {
                                     var next_rula_pri = next_rul.priority;
