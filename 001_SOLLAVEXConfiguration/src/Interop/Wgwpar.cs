@@ -416,6 +416,7 @@ namespace SOLLAVEX.Configuration.Interop
         
         public override void save()
         {
+            bool entered = !this.recursion_protect;
             try
             {
                 // The flag keeps a nested save, delete or reset on this same object from running
@@ -435,12 +436,16 @@ namespace SOLLAVEX.Configuration.Interop
             {
                 // The flag is cleared in finally, so an exception from a child save cannot leave
                 // this object unable to save, delete or reset again.
-                this.recursion_protect = false;
+                if (entered)
+                {
+                    this.recursion_protect = false;
+                }
             }
         }
         
         public override void delete()
         {
+            bool entered = !this.recursion_protect;
             try
             {
                 if (!this.recursion_protect)
@@ -454,12 +459,16 @@ namespace SOLLAVEX.Configuration.Interop
             }
             finally
             {
-                this.recursion_protect = false;
+                if (entered)
+                {
+                    this.recursion_protect = false;
+                }
             }
         }
         
         public override void reset()
         {
+            bool entered = !this.recursion_protect;
             try
             {
                 if (!this.recursion_protect)
@@ -473,7 +482,10 @@ namespace SOLLAVEX.Configuration.Interop
             }
             finally
             {
-                this.recursion_protect = false;
+                if (entered)
+                {
+                    this.recursion_protect = false;
+                }
             }
         }
     }
