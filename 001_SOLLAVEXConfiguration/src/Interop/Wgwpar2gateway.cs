@@ -282,6 +282,7 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            bool entered = false;
             try
             {
                 // A call made while the flag is already set does nothing, so re-entry ends here
@@ -289,6 +290,7 @@ namespace SOLLAVEX.Configuration.Interop
                 if (!recursion_protect)
                 {
                     recursion_protect = true;
+                    entered = true;
                     // Linked records are saved value first, then parameter, then gateway. Keep
                     // this order when changing the method unless the dependencies between them are
                     // known.
@@ -299,7 +301,8 @@ namespace SOLLAVEX.Configuration.Interop
             }
             finally
             {
-                recursion_protect = false;
+                if (entered)
+                    recursion_protect = false;
             }
         }
 
