@@ -610,6 +610,7 @@ namespace SOLLAVEX.Configuration.Interop
 
        public override void save()
        {
+            bool entered = false;
             try
             {
                 // The flag stops a save that reaches this object again through a linked record
@@ -617,6 +618,7 @@ namespace SOLLAVEX.Configuration.Interop
                 if (!recursion_protect)
                 {
                     recursion_protect = true;
+                    entered = true;
                     // The linked records are saved before this record's own fields, in the order
                     // parameter record first, then gateway. SaveNoReset keeps the loaded values
                     // cached so that later reads reuse them and do not fetch again.
@@ -628,7 +630,8 @@ namespace SOLLAVEX.Configuration.Interop
             {
                 // This runs even when a linked save throws, so the next top-level save is not
                 // skipped.
-                recursion_protect = false;
+                if (entered)
+                    recursion_protect = false;
             }
        }
 
