@@ -139,7 +139,7 @@ namespace SOLLAVEX.Configuration.Interop
 			// The calendar is saved only if it was read or replaced, so it is never loaded from
 			// native code just to be saved.
 			if (_fkidcalendar.IsValueChanged || _fkidcalendar.IsValueCreated)
-				_fkidcalendar.Value.apply_changes(update);
+				_fkidcalendar.Value?.apply_changes(update);
 		}
 
 		internal override void after_batch_delete(PhoneSystem.WBatchUpdater update)
