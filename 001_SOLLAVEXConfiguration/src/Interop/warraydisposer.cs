@@ -162,19 +162,23 @@ namespace SOLLAVEX.Configuration.Interop
 		}
 
 		/// <summary>
-		/// Disposes every item after the first and returns the first; the array is unchanged, so a
-		/// later Dispose would dispose the returned item and the others again.
+		/// Disposes every item after the first and returns the first; the array is then emptied, so
+		/// a later Dispose disposes nothing more.
 		/// </summary>
 		public T ExtractFirstOrDefault()
 		{
 			if (_arr.Any())
 			{
+				T first = _arr[0];
+
 				for (int i = 1; i < _arr.Length; i++)
 				{
 					_arr[i].Dispose();
 				}
 
-				return _arr[0];
+				_arr = new T[0];
+
+				return first;
 			}
 			else
 			{
@@ -183,24 +187,27 @@ namespace SOLLAVEX.Configuration.Interop
 		}
 
 		/// <summary>
-		/// If several items match, the last match is returned; earlier matches are neither returned
-		/// nor disposed.
+		/// If several items match, the first match is returned; all other items are disposed.
 		/// </summary>
 		public T ExtractFirstOrDefault(Func<T, bool> filter)
 		{
 			T res = default(T);
+			bool found = false;
 
 			foreach (var wp in _arr)
 			{
-				if (filter(wp))
+				if (!found && filter(wp))
 				{
 					res = wp;
+					found = true;
 				}
 				else
 				{
 					wp.Dispose();
 				}
 			}
+
+			_arr = new T[0];
 
 			return res;
 		}
