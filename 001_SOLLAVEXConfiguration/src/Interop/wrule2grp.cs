@@ -123,6 +123,7 @@ namespace SOLLAVEX.Configuration.Interop
 
     public override void save()
     {
+      bool entered = false;
       try
       {
         // Guards against re-entry while the linked objects are saved; a nested save on this record
@@ -130,6 +131,7 @@ namespace SOLLAVEX.Configuration.Interop
         if(!recursion_protect)
         {
           recursion_protect = true;
+          entered = true;
           // Saves only the two linked objects, the rule first and then the group; nothing here
           // calls a native save for this record.
           _fkidoutboundrule.SaveNoReset();
@@ -139,7 +141,7 @@ namespace SOLLAVEX.Configuration.Interop
       finally
       {
         // Clears the flag even when a linked save throws, so a later save is not silently skipped.
-        recursion_protect = false;
+        if(entered) recursion_protect = false;
       }
     }
 
