@@ -1136,6 +1136,9 @@ namespace SOLLAVEX.Configuration
                 UnregisterListener(mycb);
                 mycb = null;
             }
+            lock (sinklock)
+                if (PhoneSystem.ps_ == this)
+                    PhoneSystem.ps_ = null;
         }
 
         internal class TestDebugOutputLogger : ILog
