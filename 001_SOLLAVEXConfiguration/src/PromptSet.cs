@@ -50,8 +50,8 @@ namespace SOLLAVEX.Configuration
 		/// <returns></returns>
 		public Prompt GetPromptByID(string id, bool last_modified_value)
 		{
-			// True searches this set's loaded prompts; false looks the code up in the whole store,
-			// so the result may belong to another set.
+			// True searches this set's loaded prompts; false looks the code up in this set's
+			// native prompt records.
 			if (last_modified_value)
 			{
 				return Prompts.FirstOrDefault(x => id == x.ID);
@@ -70,10 +70,10 @@ namespace SOLLAVEX.Configuration
 		/// <returns></returns>
 		public Prompt GetPromptByID(string id)
 		{
-			var recs = Interop.Wprompt.get_by_promptcode(id);
+			var rec = Interop.Wprompt.get_by_fkidpromptlang(_myObj).FirstOrDefault(x => x.promptcode == id);
 			// When several records share the code, the first one returned is used; none gives
 			// null.
-			return recs.Length > 0 ? new Prompt(recs[0]) : null;
+			return rec != null ? new Prompt(rec) : null;
 		}
 
 		/// <summary>
