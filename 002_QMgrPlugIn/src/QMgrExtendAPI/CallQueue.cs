@@ -45,6 +45,7 @@ namespace QMgrExtendAPI
         internal CallQueue(QMgrPlugIn.CallsQ q)
         {
             _reference = q;
+            State = new QueueState(this);
             Subscribe();
         }
 
