@@ -337,7 +337,9 @@ namespace QMgrPlugIn
 			{
 				lock (_active_conns)
 				{
-					// Dictionary.Add throws if the same LegID is inserted twice.
+					// A leg already created by an earlier update is kept as it is.
+					if (_active_conns.ContainsKey(connection.LegID))
+						return;
 					_active_conns.Add(connection.LegID, connection);
 				}
 
@@ -350,7 +352,10 @@ namespace QMgrPlugIn
 					if (!string.IsNullOrEmpty(cur_qc))
 					{
 						if (cur_qc != _qcid)
+						{
 							NotifyQCall(cur_qc, CMNotify.EventType.CallDuplicated, connection);
+							NotifyQCall(_qcid, CMNotify.EventType.NewQCall, connection);
+						}
 					}
 					else
 						NotifyQCall(_qcid, CMNotify.EventType.NewQCall, connection);
