@@ -376,7 +376,12 @@ namespace QMgrPlugIn
 						}
 					}
 					else
-						_mb_is_valid = _phone.CreateMusicBox(_mbname, playfiles);
+						lock (_mbname)
+						{
+							if (_mb_is_valid)
+								_phone.DeleteMusicBox(_mbname);
+							_mb_is_valid = _phone.CreateMusicBox(_mbname, playfiles);
+						}
 					Logging.QLog.Print(Logging.LogEntry.Id.CommonDebug, String.Format("Replace '{0}' with '{1}'; {2}", 
 						_qcfg.OnHoldFile, qcfg.OnHoldFile, _mb_is_valid ? "Ok" : "N/A"));
 				}
@@ -757,6 +762,7 @@ namespace QMgrPlugIn
 				// RegisterPhone scheduled below then registers the new phone.
 				if (_dn_changed)
 				{
+					_dn_changed = false;
 					_phone.OnRegistered -= new VceNC.APNotifyEvent(_phone_OnRegistered);
 					_phone.OnNewCall -= new VceNC.APNotifyEvent(_phone_OnNewCall);
 					_phone = VCEHostPlugIn.CreatePhone(_qcfg);
@@ -970,7 +976,10 @@ namespace QMgrPlugIn
 				if (String.IsNullOrEmpty(cvad))
 					StopVadApps();
 				else
+				{
+					StopVadApps();
 					StartVadApps();
+				}
 		}
 
 #endregion
