@@ -19,17 +19,18 @@ namespace QMgrPlugIn
         {
             // Agents are matched by extension number, so a second call for the same DN returns the
             // existing agent.
-            Agent ag = FindAgentByDN(agdn);
-            if (ag != null)
-                return ag;
-
-            // DN integrity is guaranteed at Initialize time
-            ag = new Agent(agdn);
-            // The lookup and the insert are locked separately. Two concurrent calls for the same
-            // DN can both create an agent, and if their hash codes were equal Add would throw.
+            Agent ag;
             lock (_agents)
             {
-                // a race can occur here when event for adding agents arrives from TAPI in duplicates
+                ag = FindAgentByDN(agdn);
+                if (ag != null)
+                    return ag;
+
+                // DN integrity is guaranteed at Initialize time
+                ag = new Agent(agdn);
+                // The lookup and the insert share one lock, so concurrent calls for the same
+                // DN yield a single agent.
+                // duplicate add events from TAPI are resolved by the lookup above
                 _agents.Add(ag.UID, ag);
             }
             // Called outside the lock; it only schedules the monitor's first config read.
