@@ -21,15 +21,14 @@ namespace QMgrPlugIn
         List<QAgent> IPollStrategy.Select(LinkedList<QAgent> agents, ref StrategyQCState index)
         {
             List<QAgent> result = new List<QAgent>();
+            List<QAgent> av_agents = new List<QAgent>();
             try
             {
                 // Every available agent is reserved first; those not drawn are unreserved
                 // afterwards.
-                List<QAgent> av_agents = (
-                    from qa in agents
-                    where qa.IsAvailableForPoll && qa.ReserveForPoll()
-                    select qa
-                    ).ToList();
+                foreach (QAgent qa in agents)
+                    if (qa.IsAvailableForPoll && qa.ReserveForPoll())
+                        av_agents.Add(qa);
                 for (int i = 0; i < _max_sel && av_agents.Count > 0; i++)
                 {
                     int ix = rnd.Next(av_agents.Count);
@@ -40,7 +39,11 @@ namespace QMgrPlugIn
                 // agent whose Unreserve returns false.
                 av_agents.All(qa => qa.Unreserve());
             }
-            catch (InvalidOperationException) { }
+            catch (InvalidOperationException)
+            {
+                foreach (QAgent qa in av_agents)
+                    qa.Unreserve();
+            }
             return result;
         }
 
