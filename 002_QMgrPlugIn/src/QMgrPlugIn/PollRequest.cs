@@ -272,9 +272,10 @@ namespace QMgrPlugIn
                 // poll is cut to 8 s.
                 if (_round_expires_at > _poll_expires_at)
                     _round_expires_at = _poll_expires_at;
-                // A deadline already past gives a negative span, and the cast to uint would wrap
-                // it.
-                _expired_round = Scheduler.ScheduleTaskIn(PollingRoundExpired, (uint)(_round_expires_at - DateTime.UtcNow).TotalMilliseconds);
+                // A deadline already past gives a negative span, which is taken as zero so the
+                // round expires at once.
+                double delay_ms = Math.Max(0, (_round_expires_at - DateTime.UtcNow).TotalMilliseconds);
+                _expired_round = Scheduler.ScheduleTaskIn(PollingRoundExpired, (uint)delay_ms);
             }
         }
         //-----------
