@@ -155,12 +155,13 @@ namespace QMgrPlugIn
 
             _pplayer = new PromptsPlayer(this);
             _conn_state = ConnectionState.Init;
-            // The taken-out branch does not return, so the DTMF menu and all timers below are
-            // still created for a plugin-handled call.
+            // The taken-out branch returns early, so no DTMF menu or timers are created for a
+            // plugin-handled call.
             if (IsTakenOut)
             {
                 _state = QCallState.PluginHandlesIt;
                 _dtmf_menu = null;
+                return;
             }
 
             _dtmf_menu = new DTMFMenu(this);
@@ -228,6 +229,9 @@ namespace QMgrPlugIn
                     c.Reject(500, "Server Error");
                     c.Dispose();
                 }
+                CancelAllTimers();
+                ReleaseDTMFMenu();
+                lock (_all_qcalls) { _all_qcalls.Remove(InCallGUID); }
                 OwnerQueue.OnQCallFinished(this);
             }
         }
@@ -905,11 +909,11 @@ namespace QMgrPlugIn
             if (NotifyIncallTerminated != null)
             {
                 // The termination handlers run in order: OnIncallTerminated is queued first and
-                // the subscribers are told 10 ms later. The code passed is cr.code.
+                // the subscribers are told 10 ms later. The code passed is the stored termination code.
                 Scheduler.ScheduleTaskIn(() =>
                 {
                     if (NotifyIncallTerminated != null)
-                        NotifyIncallTerminated(cr.code);
+                        NotifyIncallTerminated(_incall_term_code.code);
                 }, 10);
             }
         }
@@ -921,13 +925,17 @@ namespace QMgrPlugIn
             {
                 _transfer_failure = new Call.Failure(cr.code, cr.text);
             }
+            else
+            {
+                _transfer_failure = new Call.Failure(0, "unknown?");
+            }
 
             // A failed transfer leaves the caller's call still connected, so the state returns to
             // Established.
             _conn_state = ConnectionState.Established;
 
             Scheduler.AddImmediateTask(OnTransferFailed);
-            QLog.Print(LogEntry.Id.TransferFailed, cr.code, cr.text, inc.CallGUID);
+            QLog.Print(LogEntry.Id.TransferFailed, _transfer_failure.code, _transfer_failure.text, inc.CallGUID);
         }
 
         private void _incall_OnDTMF(Call inc, object arg)
