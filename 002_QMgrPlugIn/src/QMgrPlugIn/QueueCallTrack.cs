@@ -444,6 +444,8 @@ namespace QMgrPlugIn
 						    r.ts_waiting = events[ii].TStamp - r.time_start;
 
 						r.to_type = (int) na_dest_type;
+						r.to = na_dest;
+						r.to_dial = na_dest;
 						r.result += "N";
 						r.reason_noanswer = events[ii]["reason"];
 						break;
