@@ -131,7 +131,7 @@ namespace QMgrPlugIn
 					iSchedulerTimeout = 0;
 			}
 
-			waiter.AddWaitingHandles(0, new WaitHandle[] { _imm_wait, _sch_wait });
+			waiter.AddWaitingHandles(iSchedulerTimeout, new WaitHandle[] { _imm_wait, _sch_wait });
 		}
 
 		static Queue<ScheduledFunc> _imm_tasks = new Queue<ScheduledFunc>();
@@ -176,8 +176,14 @@ namespace QMgrPlugIn
 		/// </summary>
 		internal override void Execute()
 		{
-			base.Execute();
-			Scheduler.Periodic(_task, _period);
+			try
+			{
+				base.Execute();
+			}
+			finally
+			{
+				Scheduler.Periodic(_task, _period);
+			}
 		}
 	}
 }
