@@ -185,7 +185,7 @@ namespace QMgrPlugIn
             // has left its loop and stopped the SIP host. Stop therefore needs the worker to be
             // running.
             mExit.Set();
-            while (mExit.WaitOne(0))
+            while (mExit.WaitOne(0) && thread.IsAlive)
                 Thread.Sleep(100);
 
             try
@@ -323,8 +323,15 @@ namespace QMgrPlugIn
 
                     foreach (SOLLAVEX.Configuration.Queue q in qs)
                     {
-                        newly_created.Add(Globals.CreateQueue(q));
-                        QCfgMgr.MonitorDNCfg(q, On_DN_Event);
+                        try
+                        {
+                            newly_created.Add(Globals.CreateQueue(q));
+                            QCfgMgr.MonitorDNCfg(q, On_DN_Event);
+                        }
+                        catch (Exception ex)
+                        {
+                            Logging.QLog.Print(Logging.LogEntry.Id.Exception, "UpdateQueues", ex.Message);
+                        }
                     }
 
                     // All queues are created before any is initialised.
