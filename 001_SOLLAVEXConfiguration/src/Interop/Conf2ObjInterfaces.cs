@@ -462,6 +462,8 @@ namespace SOLLAVEX.Configuration.Interop {
         /// same re-entry flag.
         /// </summary>
         public override void reset() {
+            if (recursion_protect)
+                return;
             try {
                 if (!recursion_protect) {
                     recursion_protect = true;

@@ -540,6 +540,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// block clears the guard even if the save throws.
         /// </summary>
         public override void save() {
+            if (recursion_protect)
+                return;
             try {
                 // When a save is already in progress, the nested call does nothing. This breaks
                 // the cycle when two linked records save each other.
@@ -559,6 +561,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// It is guarded against recursion in the same way as save.
         /// </summary>
         public override void reset() {
+            if (recursion_protect)
+                return;
              try {
                 if (!recursion_protect) { 
                     recursion_protect = true; 

@@ -213,6 +213,8 @@ class Wprompt : WbaseT<Wprompt> {
 	}
 	public override void save()
 	{
+		if (recursion_protect)
+			return;
 		try {
 			// The guard stops a cycle of linked records from recursing through save without end.
 			// Only the linked language record is saved here, not this record's own fields.
@@ -228,6 +230,8 @@ class Wprompt : WbaseT<Wprompt> {
 	}
 	public override void reset()
 	{
+		if (recursion_protect)
+			return;
 		try {
 			if (!recursion_protect) {
 				recursion_protect = true;
@@ -358,6 +362,8 @@ class Wqueue2managerdn : WbaseT<Wqueue2managerdn> {
 	}
 	public override void save()
 	{
+		if (recursion_protect)
+			return;
 		try {
 			// The same guard as in Wprompt. The queue link is saved before the DN link; keep this
 			// order unless both links are known to be independent.
@@ -372,6 +378,8 @@ class Wqueue2managerdn : WbaseT<Wqueue2managerdn> {
 	}
 	public override void reset()
 	{
+		if (recursion_protect)
+			return;
 		try {
 			if (!recursion_protect) {
 				recursion_protect = true;

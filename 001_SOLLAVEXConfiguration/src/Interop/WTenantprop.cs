@@ -250,6 +250,8 @@ namespace SOLLAVEX.Configuration.Interop
 
         public override void save()
         {
+			if (recursion_protect)
+				return;
 			try
 			{
 				// The flag stops a save that reaches back into this object from starting a second
@@ -272,6 +274,8 @@ namespace SOLLAVEX.Configuration.Interop
 
         public override void reset()
         {
+			if (recursion_protect)
+				return;
 			try
 			{
 				// Uses the same guard as save(), so reset() and save() cannot run through each

@@ -664,6 +664,8 @@ namespace SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void delete()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				if (!recursion_protect)
@@ -686,6 +688,8 @@ namespace SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void reset()//recursively remove all relations
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				if (!recursion_protect)

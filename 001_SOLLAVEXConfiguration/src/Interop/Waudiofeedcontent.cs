@@ -196,6 +196,8 @@ namespace SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void save ()
 		{
+			if (recursion_protect)
+				return;
 			try {
 				if (!recursion_protect) {
 					recursion_protect = true;
@@ -214,6 +216,8 @@ namespace SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void reset ()
 		{
+			if (recursion_protect)
+				return;
 			try {
 				if (!recursion_protect) {
 					recursion_protect = true;

@@ -204,6 +204,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void delete()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)
@@ -223,6 +225,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)

@@ -337,6 +337,8 @@ internal class Wcalendarhours : WbaseT<Wcalendarhours>
 	/// </summary>
 	public override void save()
 	{
+		if (recursion_protect)
+			return;
 		try
 		{
 			// The flag makes nested save or reset calls on this object do nothing while one is
@@ -360,6 +362,8 @@ internal class Wcalendarhours : WbaseT<Wcalendarhours>
 	
 	public override void reset()
 	{
+		if (recursion_protect)
+			return;
 		try
 		{
 			if(!recursion_protect)

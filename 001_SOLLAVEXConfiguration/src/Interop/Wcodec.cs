@@ -263,6 +263,8 @@ namespace SOLLAVEX.Configuration.Interop
     /// </summary>
     public override void save()
     {
+      if (recursion_protect)
+        return;
       try
       {
         if (!recursion_protect)
@@ -284,6 +286,8 @@ namespace SOLLAVEX.Configuration.Interop
     /// </summary>
     public override void delete()
     {
+      if (recursion_protect)
+        return;
       try
       {
         if (!recursion_protect)
@@ -302,6 +306,8 @@ namespace SOLLAVEX.Configuration.Interop
     /// </summary>
     public override void reset()
     {
+      if (recursion_protect)
+        return;
       try
       {
         if (!recursion_protect)

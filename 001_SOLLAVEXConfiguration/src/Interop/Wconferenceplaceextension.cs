@@ -189,6 +189,8 @@ namespace SOLLAVEX.Configuration.Interop
 
 		public override void save()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				// recursion_protect stops a save that reaches back to this object through linked
@@ -210,6 +212,8 @@ namespace SOLLAVEX.Configuration.Interop
 
 		public override void delete()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				if (!recursion_protect)
@@ -227,6 +231,8 @@ namespace SOLLAVEX.Configuration.Interop
 
 		public override void reset()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				if (!recursion_protect)

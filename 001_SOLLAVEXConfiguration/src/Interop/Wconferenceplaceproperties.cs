@@ -232,6 +232,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)
@@ -252,6 +254,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)

@@ -649,10 +649,10 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
-                if (recursion_protect)
-                    return;
 
                 // The flag is set before any related object is saved, because the list writers
                 // below call save() on each item and one of those calls may come back here.
@@ -691,10 +691,10 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void delete()
         {
+            if (recursion_protect)
+                return;
             try
             {
-                if (recursion_protect)
-                    return;
 
                 // Set before the lists are walked, since deleting a related record may lead back
                 // to delete() on this one.
@@ -728,10 +728,10 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
-                if (recursion_protect)
-                    return;
                 
                 recursion_protect = true;
                 // The tenant is reset together with the lists, unlike delete(), which leaves the

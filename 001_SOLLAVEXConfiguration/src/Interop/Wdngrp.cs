@@ -207,6 +207,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)
@@ -227,6 +229,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)

@@ -289,6 +289,8 @@ namespace SOLLAVEX.Configuration.Interop
 
 		public override void save()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{  if (!recursion_protect)
 			{  recursion_protect = true;
@@ -301,6 +303,8 @@ namespace SOLLAVEX.Configuration.Interop
 
 		public override void reset()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{  if (!recursion_protect)
 			{  recursion_protect = true;

@@ -169,11 +169,11 @@ namespace SOLLAVEX.Configuration.Interop {
     /// The flag is meant to stop re-entry when related objects save each other in a loop. The
     /// finally clears it even if the save throws.
     /// </summary>
-    public override void save() { try{ if(recursion_protect) return; recursion_protect =true;      _fkidoutboundrule.SaveNoReset();  } finally { recursion_protect = false; } }
+    public override void save() { if(recursion_protect) return; try{ recursion_protect =true;      _fkidoutboundrule.SaveNoReset();  } finally { recursion_protect = false; } }
 
     /// <summary>
     /// Drops the lazily held reference under the same re-entry flag as save().
     /// </summary>
-    public override void reset() { try{ if(recursion_protect) return; recursion_protect =true;      _fkidoutboundrule.Reset();  } finally { recursion_protect = false; } }
+    public override void reset() { if(recursion_protect) return; try{ recursion_protect =true;      _fkidoutboundrule.Reset();  } finally { recursion_protect = false; } }
   }
 }

@@ -415,9 +415,9 @@ namespace SOLLAVEX.Configuration.Interop
             // The flag makes a nested call on the same object return at once, so a child that
             // saves back to this device does not loop forever. The finally block clears it on
             // every exit, including an exception.
+            if (recursion_protect)
+                return;
             try {
-                if (recursion_protect)
-                    return;
                 recursion_protect = true;
                 // The extension is written before the linked key list, so the extension link is
                 // pushed first whenever both have changed. SaveNoReset keeps the cached values, so
@@ -431,9 +431,9 @@ namespace SOLLAVEX.Configuration.Interop
         }
         public override void delete()
         {
+            if (recursion_protect)
+                return;
             try {
-                if (recursion_protect)
-                    return;
                 recursion_protect = true;
                 // Only the linked key entries are handled here, through the lazy holder, and the
                 // same re-entry guard as in save applies.
@@ -445,9 +445,9 @@ namespace SOLLAVEX.Configuration.Interop
         }
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try {
-                if (recursion_protect)
-                    return;
                 recursion_protect = true;
                 // Both cached values are dropped, so the next read fetches them from native state
                 // again. Unsaved assignments are lost.

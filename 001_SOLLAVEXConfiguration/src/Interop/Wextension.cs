@@ -1024,15 +1024,14 @@ internal class Wextension : WbaseT<Wextension>
 
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try {
                 // The flag stops re-entry: a child saved from inside this call may reach back to
                 // this extension, and without the guard save would recurse without end. The
                 // finally block clears it even when a native call throws, so the next save is not
                 // skipped.
-                if (recursion_protect)
-                    return;
-                else
-                    recursion_protect = true;
+                recursion_protect = true;
                 // Single links are written before the child lists, so the native record holds its
                 // referenced profiles and Wdn before the lists that point back at this extension
                 // are set. Each SaveNoReset keeps the cached value, so later reads return the same
@@ -1053,13 +1052,12 @@ internal class Wextension : WbaseT<Wextension>
 
         public override void delete()
         {
+            if (recursion_protect)
+                return;
             try {
                 // Same re-entry guard as save, so a child's delete that comes back to this
                 // extension returns at once instead of looping.
-                if (recursion_protect)
-                    return;
-                else
-                    recursion_protect = true;
+                recursion_protect = true;
                 // Only the four child lists are deleted here; the single profile and Wdn links are
                 // not, since those records may be shared with other extensions, as the get_by_
                 // look-ups for those links show.
@@ -1074,14 +1072,13 @@ internal class Wextension : WbaseT<Wextension>
 
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try {
                 // Same re-entry guard as save. Resetting drops every cached link and list so the
                 // next read fetches fresh values from the native record; unsaved assignments to
                 // these holders are lost.
-                if (recursion_protect)
-                    return;
-                else
-                    recursion_protect = true;
+                recursion_protect = true;
                 // Reset order follows save order; the holders are independent, so the order only
                 // matters for keeping the two methods easy to compare.
                 _overrideprofile.Reset();

@@ -528,6 +528,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)
@@ -557,6 +559,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void delete()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)
@@ -576,6 +580,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)

@@ -578,6 +578,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)
@@ -601,6 +603,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void delete()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)
@@ -621,6 +625,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)

@@ -548,6 +548,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 // The flag stops re-entry when related objects call back into this one while they
@@ -572,6 +574,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void delete()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)
@@ -591,6 +595,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)

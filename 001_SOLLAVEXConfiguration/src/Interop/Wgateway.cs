@@ -1516,12 +1516,12 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 // Children saved below may lead back into save on this gateway. While the flag is
                 // set, such a nested call returns at once instead of saving the lists again.
-                if (recursion_protect)
-                    return;
                 recursion_protect = true;
                 // SaveNoReset writes the list but keeps the loaded value, so the list is not
                 // fetched from native again after a save.
@@ -1544,12 +1544,12 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void delete()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 // While the flag is set, a nested delete reached through a child returns without
                 // touching the lists.
-                if (recursion_protect)
-                    return;
                 recursion_protect = true;
                 deletelist(_list_codec2gateway_fkidgateway);
                 deletelist(_list_externalline_fkidgateway);
@@ -1570,11 +1570,11 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 // While the flag is set, a nested reset returns at once.
-                if (recursion_protect)
-                    return;
                 recursion_protect = true;
                 _list_codec2gateway_fkidgateway.Reset();
                 _list_externalline_fkidgateway.Reset();

@@ -210,6 +210,8 @@ namespace SOLLAVEX.Configuration.Interop
 		public override void save()
 		{
 			// Same re-entry guard as in save: a reference cycle back to this object stops here.
+			if (recursion_protect)
+				return;
 			try
 			{  if (!recursion_protect)
 			{  recursion_protect = true;
@@ -222,6 +224,8 @@ namespace SOLLAVEX.Configuration.Interop
 
 		public override void reset()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{  if (!recursion_protect)
 			{  recursion_protect = true;

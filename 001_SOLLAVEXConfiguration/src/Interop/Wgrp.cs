@@ -253,6 +253,8 @@ namespace SOLLAVEX.Configuration.Interop {
 		/// later reads do not go back to native.
 		/// </summary>
 		public override void save(){
+			if (recursion_protect)
+				return;
 			try {
 				// The guard stops re-entry when a linked record's save reaches back into this
 				// group, which would otherwise recurse without end.
@@ -278,6 +280,8 @@ namespace SOLLAVEX.Configuration.Interop {
 		/// tenant link is left alone.
 		/// </summary>
 		public override void delete() {
+			if (recursion_protect)
+				return;
 			try {
 				if (!recursion_protect) {
 					recursion_protect = true;
@@ -295,6 +299,8 @@ namespace SOLLAVEX.Configuration.Interop {
 		/// unsaved assignments are lost.
 		/// </summary>
 		public override void reset () {
+			if (recursion_protect)
+				return;
 			try {
 				if (!recursion_protect) {
 					recursion_protect = true;

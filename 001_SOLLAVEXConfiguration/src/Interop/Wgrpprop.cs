@@ -224,11 +224,11 @@ namespace SOLLAVEX.Configuration.Interop {
     /// The guard stops nested save() calls on this object while the group reference is written
     /// back. The finally resets the flag even when the write throws.
     /// </summary>
-    public override void save() { try{ if(recursion_protect) return; recursion_protect =true;      _fkidgrp.SaveNoReset();  } finally { recursion_protect = false; } }
+    public override void save() { if(recursion_protect) return; try{ recursion_protect =true;      _fkidgrp.SaveNoReset();  } finally { recursion_protect = false; } }
 
     /// <summary>
     /// Discards the held group reference under the same re-entry guard as save().
     /// </summary>
-    public override void reset() { try{ if(recursion_protect) return; recursion_protect =true;      _fkidgrp.Reset();  } finally { recursion_protect = false; } }
+    public override void reset() { if(recursion_protect) return; try{ recursion_protect =true;      _fkidgrp.Reset();  } finally { recursion_protect = false; } }
   }
 }

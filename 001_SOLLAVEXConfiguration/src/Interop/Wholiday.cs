@@ -354,6 +354,8 @@ _fkidtenant = new LazyEx<Wtenant>(() =>
     /// </summary>
     public override void save()
     {
+        if (recursion_protect)
+            return;
         try
         {
 
@@ -378,6 +380,8 @@ _fkidtenant = new LazyEx<Wtenant>(() =>
     /// </summary>
     public override void reset()
     {
+        if (recursion_protect)
+            return;
         try
         {
 

@@ -1009,6 +1009,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 // Saving a linked record can lead back into this object's save(). The flag makes
@@ -1042,6 +1044,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 // Same re-entry guard as in save(), so resetting a link that leads back here does

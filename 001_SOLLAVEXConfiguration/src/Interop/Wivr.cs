@@ -608,6 +608,8 @@ namespace  SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void save()
 		{
+			if (recursion_protect)
+				return;
 			try {
 				// Related records can point back at this menu, so a nested save reaching this
 				// object again returns at once instead of recursing forever.
@@ -629,6 +631,8 @@ namespace  SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void delete()
 		{
+			if (recursion_protect)
+				return;
 			try {
 				if (!recursion_protect) {
 					recursion_protect = true;
@@ -644,6 +648,8 @@ namespace  SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void reset()
 		{
+			if (recursion_protect)
+				return;
 			try {
 				if (!recursion_protect) {
 					recursion_protect = true;

@@ -261,6 +261,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try {
                 if (!recursion_protect) {
                     recursion_protect = true;
@@ -280,6 +282,8 @@ namespace SOLLAVEX.Configuration.Interop
         /// </summary>
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try {
                 if (!recursion_protect) {
                     recursion_protect = true;

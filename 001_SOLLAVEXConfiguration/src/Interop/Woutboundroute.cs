@@ -407,6 +407,8 @@ namespace SOLLAVEX.Configuration.Interop {
         /// recursion_protect stops a re-entrant save on this object from running them again.
         /// </summary>
         public override void save () {
+            if (recursion_protect)
+                return;
             try {
                 if (!recursion_protect) {
                     recursion_protect = true;
@@ -427,6 +429,8 @@ namespace SOLLAVEX.Configuration.Interop {
         /// recursion guard works the same way as in save().
         /// </summary>
         public override void reset () {
+            if (recursion_protect)
+                return;
             try {
                 if (!recursion_protect) {
                     recursion_protect = true;

@@ -488,9 +488,9 @@ namespace SOLLAVEX.Configuration.Interop {
 		/// rule, from re-entering; the finally block clears it even when a child save throws.
 		/// </summary>
 		public override void save() {
+			if (recursion_protect)
+				return;
 			try {
-				if(recursion_protect)
-					return;
 				recursion_protect = true;
 				// The tenant link is written before the child lists, so the rule's foreign key is
 				// in place when its children are attached.
@@ -509,9 +509,9 @@ namespace SOLLAVEX.Configuration.Interop {
 		/// not owned by this rule.
 		/// </summary>
 		public override void delete() {
+			if (recursion_protect)
+				return;
 			try {
-				if(recursion_protect)
-					return;
 				recursion_protect = true;
 				deletelist(_list_dnrange2rule_fkidoutboundrule);
 				deletelist(_list_outboundroute_fkidoutboundrule);
@@ -527,9 +527,9 @@ namespace SOLLAVEX.Configuration.Interop {
 		/// them is not needed.
 		/// </summary>
 		public override void reset() {
+			if (recursion_protect)
+				return;
 			try {
-				if(recursion_protect)
-					return;
 				recursion_protect = true;
 				_fkidtenant.Reset();
 				_list_dnrange2rule_fkidoutboundrule.Reset();

@@ -158,6 +158,8 @@ internal class Wparkextension : WbaseT<Wparkextension>
 	/// </summary>
 	public override void save()
 	{
+		if (recursion_protect)
+			return;
 		try
 		{
 			if(!recursion_protect)
@@ -179,6 +181,8 @@ internal class Wparkextension : WbaseT<Wparkextension>
 	
 	public override void reset()
 	{
+		if (recursion_protect)
+			return;
 		try
 		{
 			if(!recursion_protect)

@@ -647,6 +647,8 @@ namespace SOLLAVEX.Configuration.Interop
 
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 // This flag stops a save that leads back into this object from repeating the work.
@@ -672,6 +674,8 @@ namespace SOLLAVEX.Configuration.Interop
 
         public override void delete()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 // The same guard as in save keeps a delete that leads back into this object from
@@ -694,6 +698,8 @@ namespace SOLLAVEX.Configuration.Interop
 
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 // The same guard applies to reset, so a nested reset does no work while one is

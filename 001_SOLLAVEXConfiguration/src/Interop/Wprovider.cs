@@ -637,6 +637,8 @@ namespace SOLLAVEX.Configuration.Interop
 
        public override void reset()
        {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)

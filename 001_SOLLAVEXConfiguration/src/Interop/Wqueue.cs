@@ -815,6 +815,8 @@ namespace SOLLAVEX.Configuration.Interop
             /// </summary>
             public override void save()
             {
+                if (recursion_protect)
+                    return;
                 try
                 {
                     // While the flag is set, a nested save on this same instance does nothing.
@@ -841,6 +843,8 @@ namespace SOLLAVEX.Configuration.Interop
             /// </summary>
             public override void delete()
             {
+                if (recursion_protect)
+                    return;
                 try
                 {
                     // The same re-entry flag as in save. A nested delete on this instance during
@@ -863,6 +867,8 @@ namespace SOLLAVEX.Configuration.Interop
             /// </summary>
             public override void reset()
             {
+                if (recursion_protect)
+                    return;
                 try
                 {
                     // The same re-entry flag as in save. It is cleared in finally even if a Reset

@@ -250,6 +250,8 @@ namespace SOLLAVEX.Configuration.Interop
 
         public override void save()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 // The flag stops a cycle of linked records from saving each other without end: a
@@ -276,6 +278,8 @@ namespace SOLLAVEX.Configuration.Interop
 
         public override void reset()
         {
+            if (recursion_protect)
+                return;
             try
             {
                 if (!recursion_protect)

@@ -157,6 +157,8 @@ namespace SOLLAVEX.Configuration.Interop
     /// </summary>
     public override void save()
     {
+      if (recursion_protect)
+        return;
       try
       {
         if (!recursion_protect)
@@ -177,6 +179,8 @@ namespace SOLLAVEX.Configuration.Interop
     /// </summary>
     public override void reset()
     {
+      if (recursion_protect)
+        return;
       try
       {
         if (!recursion_protect)

@@ -274,6 +274,8 @@ namespace SOLLAVEX.Configuration.Interop
     /// </summary>
     public override void save()
     {
+      if (recursion_protect)
+        return;
       try
       {
         if (!recursion_protect)
@@ -298,6 +300,8 @@ namespace SOLLAVEX.Configuration.Interop
     /// </summary>
     public override void reset()
     {
+      if (recursion_protect)
+          return;
       try
       {
       if (!recursion_protect)

@@ -151,6 +151,8 @@ namespace SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void save()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				if (!recursion_protect)
@@ -173,6 +175,8 @@ namespace SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void reset()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				if (!recursion_protect)

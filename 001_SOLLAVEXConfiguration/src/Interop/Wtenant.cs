@@ -160,6 +160,8 @@ namespace SOLLAVEX.Configuration.Interop
 
 		public override void save()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				// The guard stops save from running into itself again if it re-enters through the
@@ -182,6 +184,8 @@ namespace SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void reset()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				if (!recursion_protect)

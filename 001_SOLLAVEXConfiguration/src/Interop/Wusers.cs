@@ -189,6 +189,8 @@ namespace SOLLAVEX.Configuration.Interop
 		}
 		public override void save()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				if (!recursion_protect)
@@ -206,6 +208,8 @@ _list_voicemail_fkiduser.SaveNoReset();
 
 		public override void delete()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				if (!recursion_protect)
@@ -222,6 +226,8 @@ _list_voicemail_fkiduser.SaveNoReset();
 
 		public override void reset()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				if (!recursion_protect)

@@ -501,6 +501,8 @@ namespace SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void save()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				// The flag stops a re-entrant save from walking back into this object when the
@@ -527,6 +529,8 @@ namespace SOLLAVEX.Configuration.Interop
 		/// </summary>
 		public override void reset()
 		{
+			if (recursion_protect)
+				return;
 			try
 			{
 				// The same re-entrancy guard as in save: a reset that cycles back through the

@@ -147,6 +147,8 @@ namespace SOLLAVEX.Configuration.Interop
 
     public override void reset()
     {
+      if (recursion_protect)
+        return;
       try
       {
         // Uses the same re-entry guard as save, so a nested reset during this call is ignored.
