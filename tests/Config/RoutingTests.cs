@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using SOLLAVEX.Configuration;
 using SOLLAVEX.Configuration.Exceptions;
 using Xunit;
@@ -198,11 +199,29 @@ namespace Backend.Tests.Config
                 read.RoutingRules = read.RoutingRules.Reverse().ToArray();
                 read.Save();
                 Assert.Equal(new[] { "D-second", "D-first" }, ReadLine("4002").RoutingRules.Select(x => x.RuleName));
+
+                // A rule appended after the stored ones takes a priority above the last one's.
+                read = ReadLine("4002");
+                var added = read.CreateRoutingRule();
+                added.RuleName = "D-third";
+                read.RoutingRules = read.RoutingRules.Append(added).ToArray();
+                read.Save();
+                var priorities = new[] { "D-second", "D-first", "D-third" }.Select(StoredPriority).ToArray();
+                Assert.True(priorities[0] < priorities[1] && priorities[1] < priorities[2], string.Join(",", priorities));
             }
             finally
             {
                 ReadLine("4002").Delete();
             }
+        }
+
+        static int StoredPriority(string ruleName)
+        {
+            var arr = get_WParamListHolder_by_string_value("INBOUNDRULE", "rulename", ruleName, out _);
+            var rec = Marshal.ReadIntPtr(arr);
+            ReleaseArray_WParamListHolder_all(arr);
+            try { return (int)get_paramlist_int32(rec, "priority"); }
+            finally { destruct_WParamListHolder(rec); }
         }
 
         [Fact]
