@@ -323,6 +323,11 @@ namespace Backend.Tests.Config
             (p1.ID, p1.Filename, p1.Transcription) = ("B-001", "b1.wav", "Hello");
             set.Prompts = new[] { p2, p1 };
             set.Save();
+            var other = PhoneSystem.Root.CreatePromptSet("B-Other", "B-other", "de", "DE");
+            var p3 = other.CreatePrompt();
+            (p3.ID, p3.Filename, p3.Transcription) = ("B-002", "b2.wav", "Tschuess");
+            other.Prompts = new[] { p3 };
+            other.Save();
             try
             {
                 var read = PhoneSystem.Root.GetPromptSets().Single(s => s.PromptSetName == "B-Prompts");
@@ -330,12 +335,17 @@ namespace Backend.Tests.Config
                 Assert.Equal(new[] { "B-001", "B-002" }, read.Prompts.Select(p => p.ID));
                 Assert.Equal("Goodbye", read.GetPromptByID("B-002").Transcription);
                 Assert.Null(read.GetPromptByID("B-404"));
+                // A code that another set holds too is looked up in this set only.
+                Assert.Equal("Tschuess", PhoneSystem.Root.GetPromptSets().Single(s => s.PromptSetName == "B-Other").GetPromptByID("B-002").Transcription);
             }
             finally
             {
-                set.Prompts = null;
-                set.Save();
-                set.Delete();
+                foreach (var s in new[] { set, other })
+                {
+                    s.Prompts = null;
+                    s.Save();
+                    s.Delete();
+                }
             }
             Assert.DoesNotContain(PhoneSystem.Root.GetPromptSets(), s => s.PromptSetName == "B-Prompts");
         }
