@@ -108,6 +108,13 @@ namespace Backend.Tests.Config
                 Assert.Empty(read.OutboundParams);
                 Assert.Equal(new[] { "D-G722", "D-G711" }, read.Codecs.Select(x => x.Name));
                 Assert.Contains("D-params", c1.Gateways.Select(x => x.Name));
+
+                // A binding whose value link is cleared, and a gateway whose codec list is cleared, read back empty.
+                var bound = read.InboundParams.Single();
+                bound.Value = null;
+                Assert.Null(bound.Value);
+                read.Codecs = null;
+                Assert.Empty(read.Codecs);
             }
             finally
             {
