@@ -222,6 +222,8 @@ namespace QMgrPlugIn.Tests
                 Assert.Equal(408, agent.EndedWith.code);
                 Assert.Equal(1, q[QC.TotalCallsReachedMaxTime]);
                 Assert.Equal(1, q[QC.TotalAgentCallsExpired]);
+                // The call-tracking record names the no-answer destination.
+                Assert.True(Until(() => Regex.IsMatch(Read(TrackLog.File), @"Q\.865: \[5557006\](?:.*\n)*?  NoAnswer: MaxWaitTime => <sip:5550142@")));
             }
         }
 
