@@ -186,7 +186,7 @@ namespace SOLLAVEX.Configuration
 		{
 			get
 			{
-				return this._myObj.list_calendarhours_fkidcalendar
+				return (this._myObj.list_calendarhours_fkidcalendar ?? new Interop.Wcalendarhours[0])
 					.Select(x => new HoursRange(x))
 					.ToArray();
 			}

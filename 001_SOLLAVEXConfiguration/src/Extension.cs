@@ -158,11 +158,11 @@ namespace SOLLAVEX.Configuration
         /// Each read builds new wrappers over the current list. Setting null clears the list
         /// instead of throwing.
         /// </summary>
-        public PhoneDevice[] PhoneDevices { get { return _myObj.list_extdevice_fkidextension.Select(x => new PhoneDevice(x)).ToArray(); } set { _myObj.list_extdevice_fkidextension = value != null ? value.Select(x => x.NativeObject).ToArray() : null; } }
+        public PhoneDevice[] PhoneDevices { get { return (_myObj.list_extdevice_fkidextension ?? new Wextdevice[0]).Select(x => new PhoneDevice(x)).ToArray(); } set { _myObj.list_extdevice_fkidextension = value != null ? value.Select(x => x.NativeObject).ToArray() : null; } }
         public bool HidePresence { get { return _myObj.hidepresence != 0; } set { _myObj.hidepresence = value ? 1 : 0; } }
         public BusyDetectionType BusyDetection { get { return (BusyDetectionType)_myObj.busydetection; } set { _myObj.busydetection = (Int32)value; } }
         public int NoAnswerTimeout { get { return _myObj.noanswtimeout; } set { _myObj.noanswtimeout = value; } }
-        public FwdProfile[] FwdProfiles { get { return _myObj.list_fwdprofile_fkidextension.Select(x => new FwdProfile(x)).ToArray(); } set { _myObj.list_fwdprofile_fkidextension = value != null ? value.Select(x => x.NativeObject).ToArray() : null; } }
+        public FwdProfile[] FwdProfiles { get { return (_myObj.list_fwdprofile_fkidextension ?? new Wfwdprofile[0]).Select(x => new FwdProfile(x)).ToArray(); } set { _myObj.list_fwdprofile_fkidextension = value != null ? value.Select(x => x.NativeObject).ToArray() : null; } }
 
         public DateTime OverrideExpiresAt
         {

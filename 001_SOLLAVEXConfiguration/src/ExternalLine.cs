@@ -139,7 +139,7 @@ namespace SOLLAVEX.Configuration
 			get
 			{
 				// Rules come back ordered by priority, whatever the stored order.
-				return _myObj.list_inboundrule_fkidexternalline
+				return (_myObj.list_inboundrule_fkidexternalline ?? new Interop.Winboundrule[0])
 					.OrderBy(x => x.priority)
 					.Select(x => new ExternalLineRule(x))
 					.ToArray();

@@ -93,7 +93,7 @@ namespace SOLLAVEX.Configuration
             {
                 // Returns a new array on each read. Changing its contents does not change the
                 // group; assign the property to replace the members.
-                return _myObj.list_dngrp_fkidgrp.Select(x => new GroupMember(x)).ToArray();
+                return (_myObj.list_dngrp_fkidgrp ?? new Interop.Wdngrp[0]).Select(x => new GroupMember(x)).ToArray();
             }
 
             set
@@ -128,7 +128,7 @@ namespace SOLLAVEX.Configuration
             get
             {
                 // Exposes only the DNs; role tags are not visible through this property.
-                return _myObj.list_dngrp_fkidgrp.Select(x => DN.BuildEntity(x.fkiddn)).ToArray();
+                return (_myObj.list_dngrp_fkidgrp ?? new Interop.Wdngrp[0]).Select(x => DN.BuildEntity(x.fkiddn)).ToArray();
             }
 
             set

@@ -323,12 +323,12 @@ namespace SOLLAVEX.Configuration
             {
                 // Each get builds new wrappers, so changes to the returned array are not stored
                 // until it is assigned back.
-                return _myObj.list_ivrmenuitem_fkidivr.Select(x => new IVRForward(x)).ToArray();
+                return (_myObj.list_ivrmenuitem_fkidivr ?? new Wivrmenuitem[0]).Select(x => new IVRForward(x)).ToArray();
             }
             set
             {
-                // Assigning null clears the native menu item list, and the getter will then fail
-                // on Select.
+                // Assigning null clears the native menu item list, which the getter then reads as
+                // empty.
                 _myObj.list_ivrmenuitem_fkidivr = value != null
                     ? value.Select(x => x.NativeObject).ToArray()
                     : null;

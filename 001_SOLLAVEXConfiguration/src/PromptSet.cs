@@ -122,7 +122,7 @@ namespace SOLLAVEX.Configuration
 			get
 			{
 				// Prompts come back sorted by code, whatever the stored order.
-				return _myObj.list_prompt_fkidpromptlang
+				return (_myObj.list_prompt_fkidpromptlang ?? new Interop.Wprompt[0])
 					.OrderBy(x => x.promptcode)
 					.Select(x => new Prompt(x))
 					.ToArray();
