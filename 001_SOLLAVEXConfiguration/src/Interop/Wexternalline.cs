@@ -713,15 +713,15 @@ namespace SOLLAVEX.Configuration.Interop
                                 // priority, which that rule keeps.
                                 if (next_rul.ID != 0)
                                 {
-                                    var next_rula_pri = next_rul.priority;
+                                    var next_rule_pri = next_rul.priority;
                                     // A swap is made only when the neighbour's priority is below
                                     // this rule's and is not below what is already taken.
                                     // Otherwise the neighbour would get a priority that an earlier
                                     // rule already holds.
-                                    if (next_rula_pri < rul_pri && next_rula_pri >= cur_priority)
+                                    if (next_rule_pri < rul_pri && next_rule_pri >= cur_priority)
                                     {
                                         // Swap the priorities
-                                        rul.priority = next_rula_pri;
+                                        rul.priority = next_rule_pri;
                                         next_rul.priority = rul_pri;
                                         // cur_priority is not moved past rul_pri, which the
                                         // neighbour now holds. On the next pass the neighbour

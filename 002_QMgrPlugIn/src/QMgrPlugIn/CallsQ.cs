@@ -78,7 +78,7 @@ namespace QMgrPlugIn
 		//
 		string _reset_stats = "";
 
-		uint _reg_timewait = 1000; // ms
+		uint _reg_timewait = _initial_req_timewait; // ms
 		const uint _initial_req_timewait = 1000; // ms
 		uint MaxRegScheduleTime { get { return 60000; } } // ms
 		EventWaitHandle _reg_event = new EventWaitHandle(false, EventResetMode.AutoReset); // registraion state notifier

@@ -20,7 +20,7 @@ namespace QMgrPlugIn
             lock (_queues)
             {
                 // Recreating a queue replaces the stored CallsQ with a new object.
-                _queues[(qcfg as object).GetHashCode()] = cq; // always overwrite (update)
+                _queues[qcfg.GetHashCode()] = cq; // always overwrite (update)
             }
             return cq;
         }

@@ -40,7 +40,7 @@ namespace QMgrPlugIn
             Queue[] qs = (_dn as Extension).GetQueues();
             foreach (Queue q in qs)
             {
-                _member_of.Add((q as object).GetHashCode());
+                _member_of.Add(q.GetHashCode());
             }
             // Runs one pass as an Insert before subscribing, so the state is filled in even if no
             // change event ever arrives.
@@ -107,7 +107,7 @@ namespace QMgrPlugIn
             {
                 // Hash codes must be unique among this extension's queues, since a duplicate would
                 // make Add throw.
-                cur_memberships.Add((q as object).GetHashCode(), q.Number);
+                cur_memberships.Add(q.GetHashCode(), q.Number);
             }
 
             // check for deleted Qs and remove stat
