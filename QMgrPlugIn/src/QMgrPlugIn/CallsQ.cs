@@ -366,22 +366,13 @@ namespace QMgrPlugIn
 				{
 					var playfiles = new List<string>();
 					if (!String.IsNullOrEmpty(qcfg.OnHoldFile))
-					{
 						playfiles.Add(qcfg.OnHoldFile);
-						lock (_mbname)
-						{
-							if (_mb_is_valid)
-								_phone.DeleteMusicBox(_mbname);
-							_mb_is_valid = _phone.CreateMusicBox(_mbname, playfiles);
-						}
+					lock (_mbname)
+					{
+						if (_mb_is_valid)
+							_phone.DeleteMusicBox(_mbname);
+						_mb_is_valid = _phone.CreateMusicBox(_mbname, playfiles);
 					}
-					else
-						lock (_mbname)
-						{
-							if (_mb_is_valid)
-								_phone.DeleteMusicBox(_mbname);
-							_mb_is_valid = _phone.CreateMusicBox(_mbname, playfiles);
-						}
 					Logging.QLog.Print(Logging.LogEntry.Id.CommonDebug, String.Format("Replace '{0}' with '{1}'; {2}", 
 						_qcfg.OnHoldFile, qcfg.OnHoldFile, _mb_is_valid ? "Ok" : "N/A"));
 				}
