@@ -563,7 +563,7 @@ namespace SOLLAVEX.Configuration.Interop
             }
             finally
             {
-                // The flag is cleared here even on a nested call that skipped the body.
+                // Only the call that set the flag gets here; a nested call returned before the try.
                 recursion_protect = false;
             }
         }

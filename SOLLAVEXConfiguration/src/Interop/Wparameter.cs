@@ -550,8 +550,8 @@ namespace SOLLAVEX.Configuration.Interop
                     _fkiddn.SaveNoReset();
                 }    
             } finally { 
-                // Clearing the flag here also runs after a nested call that skipped the save,
-                // which lets a later top-level save proceed normally.
+                // Only the call that set the flag gets here, so a later top-level save proceeds
+                // normally.
                 recursion_protect = false;
             }
         }

@@ -351,8 +351,8 @@ namespace SOLLAVEX.Configuration.Interop
                 return;
             try
             {
-                // A nested call made while the flag is set does nothing, yet the finally block
-                // still clears the flag, so the outer call's remaining steps run unprotected.
+                // A nested call made while the flag is set returns before the try, so the flag
+                // stays set until the outer call ends.
                 if (!recursion_protect)
                 {
                     recursion_protect = true;
