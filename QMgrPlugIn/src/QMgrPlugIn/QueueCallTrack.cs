@@ -196,7 +196,7 @@ namespace QMgrPlugIn
 			}
 		}
 		/// <summary>
-		/// Only stores the destination; ProcessStats reads na_dest_type when it meets a NoAnswer
+		/// Only stores the destination; ProcessStats reads it when it meets a NoAnswer
 		/// event, so this has to run before Finished to be reflected.
 		/// </summary>
 		public void TransferToNoAnswerDestination(string dial, DestinationType dest_type)

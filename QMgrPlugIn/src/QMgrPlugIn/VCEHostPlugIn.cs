@@ -182,8 +182,7 @@ namespace QMgrPlugIn
             catch (System.Exception) { }
 
             // The worker resets mExit as its last step, so this loop returns only once the worker
-            // has left its loop and stopped the SIP host. Stop therefore needs the worker to be
-            // running.
+            // has left its loop and stopped the SIP host, or at once when the worker never ran.
             mExit.Set();
             while (mExit.WaitOne(0) && thread.IsAlive)
                 Thread.Sleep(100);
