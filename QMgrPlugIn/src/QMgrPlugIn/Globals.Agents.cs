@@ -30,7 +30,6 @@ namespace QMgrPlugIn
                 ag = new Agent(agdn);
                 // The lookup and the insert share one lock, so concurrent calls for the same
                 // DN yield a single agent.
-                // duplicate add events from TAPI are resolved by the lookup above
                 _agents.Add(ag.UID, ag);
             }
             // Called outside the lock; it only schedules the monitor's first config read.
