@@ -121,11 +121,12 @@ namespace SOLLAVEX.Configuration
 			using (var updater = new PhoneSystem.WBatchUpdater(String.Format("Save {2}.{0} - '{1}'", GetHashCode(), this.Number, GetType().Name)))
 			{
 				// Line, number and gateway are deleted together in one commit; the gateway is
-				// removed along with the line.
+				// removed along with its last line, and stays while other lines use it.
 				_myObj.apply_delete(updater);
 
 				NativeDN.apply_delete(updater);
-				_myGateway.deleteBatch(updater);
+				if (_myGateway.NativeGateway.list_externalline_fkidgateway.All(x => x.ID == _myObj.ID))
+					_myGateway.deleteBatch(updater);
 
 				updater.Commit();
 			}

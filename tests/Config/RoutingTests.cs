@@ -189,6 +189,10 @@ namespace Backend.Tests.Config
             Assert.True(night.Hours.IsActiveTime(new DateTime(2030, 12, 24, 9, 0, 0)));
             Assert.False(night.Hours.IsActiveTime(new DateTime(2030, 12, 23, 9, 0, 0)));
 
+            // A gateway shared with another line stays when one of them is deleted.
+            NewLine(gw, "4005").Delete();
+            Assert.Equal("D-line-gw", ReadLine("4001").Gateway.Name);
+
             read.Delete();
             Assert.Null(Ps.GetDNByNumber("4001"));
             Assert.DoesNotContain(Ps.GetGateways(), x => x.Name == "D-line-gw");
@@ -286,6 +290,10 @@ namespace Backend.Tests.Config
                 Assert.Null(read[1].Gateway);
                 Assert.Equal(new[] { "4100-4199" }, read.DNRanges.Select(x => x.From + "-" + x.To));
                 Assert.Equal(new[] { "D-group" }, read.DNGroups.Select(x => x.Name));
+                read.DNRanges = null;
+                read.DNGroups = null;
+                Assert.Empty(read.DNRanges);
+                Assert.Empty(read.DNGroups);
             }
             finally
             {
