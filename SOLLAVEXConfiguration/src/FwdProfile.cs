@@ -160,7 +160,7 @@ namespace SOLLAVEX.Configuration
 				// Rules come back in ascending priority order, which is the order in which they
 				// were last assigned.
 				return 
-					_myObj.list_extensionrule2profile_fkidfwdprofile
+					(_myObj.list_extensionrule2profile_fkidfwdprofile ?? new Wextensionrule2profile[0])
 						.OrderBy(x => x.priority)
 						.Select(x=>new ExtensionRule(x.fkidextensionforward))
 						.ToArray(); 

@@ -204,7 +204,7 @@ namespace SOLLAVEX.Configuration
             get {
                 // Each read wraps new Group objects. Editing the returned array does not change
                 // the rule; assign the property instead.
-                return (from x in _myObj.list_rule2grp_fkidoutboundrule
+                return (from x in _myObj.list_rule2grp_fkidoutboundrule ?? new Wrule2grp[0]
                         select new Group(x.fkidgrp)).ToArray();
             }
             set
@@ -223,7 +223,7 @@ namespace SOLLAVEX.Configuration
             {
                 // Each read wraps new DNRange objects. Changes take effect only by assigning the
                 // property.
-                return (from x in _myObj.list_dnrange2rule_fkidoutboundrule
+                return (from x in _myObj.list_dnrange2rule_fkidoutboundrule ?? new Wdnrange2rule[0]
                         select new DNRange(x)).ToArray();
             }
             set

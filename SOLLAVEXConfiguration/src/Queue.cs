@@ -88,7 +88,7 @@ namespace SOLLAVEX.Configuration {
 			get
 			{
         // Sorted by priority, so reading back gives the order in which members were assigned.
-        return _myObj.list_queue2dn_fkidqueue.OrderBy(x => x.priority).Select(x => DN.BuildEntity(x.fkiddn)).ToArray();
+        return (_myObj.list_queue2dn_fkidqueue ?? new Wqueue2dn[0]).OrderBy(x => x.priority).Select(x => DN.BuildEntity(x.fkiddn)).ToArray();
 			}
 			set
 			{
@@ -106,7 +106,7 @@ namespace SOLLAVEX.Configuration {
     {
 			get
 			{
-        return _myObj.list_queue2dn_fkidqueue.OrderBy(x => x.priority).Select(x => new QueueAgent(x)).ToArray();
+        return (_myObj.list_queue2dn_fkidqueue ?? new Wqueue2dn[0]).OrderBy(x => x.priority).Select(x => new QueueAgent(x)).ToArray();
 			}
 			set
 			{
@@ -131,7 +131,7 @@ namespace SOLLAVEX.Configuration {
 			get
 			{
 				// Unlike members, managers are returned in stored order with no sorting.
-				return _myObj.list_queue2managerdn_fkidqueue.Select(x => new QueueManager(x)).ToArray();
+				return (_myObj.list_queue2managerdn_fkidqueue ?? new Wqueue2managerdn[0]).Select(x => new QueueManager(x)).ToArray();
 			}
 			set
 			{

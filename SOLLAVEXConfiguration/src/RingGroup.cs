@@ -96,7 +96,7 @@ namespace SOLLAVEX.Configuration
         {
             // Members are returned sorted by priority, so the array order is the ringing order
             // whatever order the server lists them in.
-            get { return this._myObj.list_ringgroup2dn_fkidringgroup.OrderBy(x => x.priority).Select(x => DN.BuildEntity(x.fkiddn)).ToArray(); }
+            get { return (this._myObj.list_ringgroup2dn_fkidringgroup ?? new RCLRSrc.Wringgroup2dn[0]).OrderBy(x => x.priority).Select(x => DN.BuildEntity(x.fkiddn)).ToArray(); }
             set
             {
                 // Counter passed by ref so each built link gets the next position; the order of

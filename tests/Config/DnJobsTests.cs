@@ -189,6 +189,8 @@ namespace Backend.Tests.Config
                 Assert.Equal(DestinationType.Extension, rules[1].Forward.To);
                 Assert.Equal("1103", rules[1].Forward.Internal.Number);
                 Assert.Equal("0123", rules[1].Data);
+                profile.ForwardingRules = null;
+                Assert.Empty(profile.ForwardingRules);
             }
             finally
             {

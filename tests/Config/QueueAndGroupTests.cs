@@ -71,6 +71,11 @@ namespace Backend.Tests.Config
                 Assert.Equal("5", read.GetPropertyValue("WRAPUP_TIME"));
                 Assert.Equal("C-Sales", Ps.GetQueues().Single(x => x.Number == "3800").Name);
                 Assert.Equal("3800", ((Extension)Ps.GetDNByNumber("3001")).GetQueues().Single().Number);
+                read.QueueAgents = null;
+                read.QueueManagers = null;
+                Assert.Empty(read.Members);
+                Assert.Empty(read.QueueAgents);
+                Assert.Empty(read.QueueManagers);
 
                 read.Delete();
                 Assert.Null(Ps.GetDNByNumber("3800"));
@@ -146,6 +151,8 @@ namespace Backend.Tests.Config
                 Assert.Null(read.ForwardNoAnswer.Internal);
                 Assert.Equal("3810", Ps.GetDNByNumber("3011").GetRingGroups().Single().Number);
                 Assert.Contains(Ps.GetRingGroups(), x => x.Number == "3810");
+                read.Members = null;
+                Assert.Empty(read.Members);
 
                 read.Delete();
                 Assert.Null(Ps.GetDNByNumber("3810"));

@@ -223,10 +223,6 @@ namespace SOLLAVEX.Configuration.Interop
                 // it is.
                 if (_list_extensionrule2profile_fkidfwdprofile.IsValueChanged)
                 {
-                    // This goes through the property setter, so the holder's value becomes null
-                    // before SaveNoReset. The saver lambda then passes a null array with size 0 to
-                    // native.
-                    list_extensionrule2profile_fkidfwdprofile = null;
                     _list_extensionrule2profile_fkidfwdprofile.SaveNoReset();
                 }
             }

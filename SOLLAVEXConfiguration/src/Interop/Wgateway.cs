@@ -1533,8 +1533,8 @@ namespace SOLLAVEX.Configuration.Interop
             }
             finally
             {
-                // Runs on every exit, including the early return and any exception from a child
-                // save, so the flag never stays set after this call.
+                // Runs on every exit, including any exception from a child save, so the flag
+                // never stays set after this call.
                 recursion_protect = false;
             }
         }
