@@ -49,6 +49,21 @@ namespace QMgrPlugIn.Tests
             }
         }
 
+        [Fact]
+        public void AddOnTakesItsQueuesCallOutEvenAfterAskingForTheQueueAgain()
+        {
+            using (var q = new CallQueue("847", Strategy.Hunt, "1", A))
+            {
+                QMgrExtendAPI.QMExtendAPI api = new QMgrExtendAPI.QMExtendAPI_impl();
+                api.GetQueue("847").OnNewQueueCall += c => c.TakeCallOutOfQueue();
+                api.GetQueue("847");
+                var call = Phone("847").DeliverCall("5556011", "Caller 5556011");
+                Assert.True(Logged("Call(" + call.CallGUID + ") has been taken out of the queue"));
+                Assert.Empty(q.Plugged.CallsQueue);
+                call.RemoteHangUp();
+            }
+        }
+
         /// <summary>
         /// The agent's own phone calls a number outside the queue, so the agent is on a call of
         /// its own until the returned action hangs it up.

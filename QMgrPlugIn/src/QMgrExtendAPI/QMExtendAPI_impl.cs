@@ -5,8 +5,8 @@ using Logging;
 namespace QMgrExtendAPI
 {
     /// <summary>
-    /// Entry point handed to add-on modules; GetQueue returns a new wrapper, and so a new
-    /// subscription, on every call.
+    /// Entry point handed to add-on modules; GetQueue returns one wrapper a queue, so asking
+    /// again adds no second subscription.
     /// </summary>
     public class QMExtendAPI_impl : QMExtendAPI
     {
@@ -22,7 +22,7 @@ namespace QMgrExtendAPI
             // Returns null when no queue has that number.
             if (q == null)
                 return null;
-            return new CallQueue(q);
+            return q.ExtendAPIQueue ?? (q.ExtendAPIQueue = new CallQueue(q));
         }
 
         public void CacheFiles(String[] file_names)

@@ -112,6 +112,11 @@ namespace QMgrPlugIn
 
 		public event Func<QCall,bool> NotifyIncomingCall;
 
+		/// <summary>
+		/// The add-on modules' wrapper of this queue (QMExtendAPI.GetQueue), made on first request.
+		/// </summary>
+		internal QMgrExtendAPI.CallQueue ExtendAPIQueue;
+
 		internal IEnumerable<QAgent> AgentsList { get { return _agents; } }
 
 		internal IEnumerable<QCall> CallsQueue { get { return _calls; } }
